@@ -8,6 +8,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Data.SqlClient;
+using MyClassLibrary;
 using System.Web.UI.WebControls;
 
 public partial class DailyTimeTable : System.Web.UI.Page

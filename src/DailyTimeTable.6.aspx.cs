@@ -19,6 +19,9 @@ using System.Data.SqlClient;
 
 public partial class DailyTimeTable : System.Web.UI.Page
 {
+    public static string FormDate;
+    public static string ToDate;
+
     /// <summary>
     /// Converts the two date boxes from "dd-MM-yyyy", with anything after the first space such as a
     /// time ignored, into "yyyy-MM-dd" strings in FormDate and ToDate for the stored procedure. For

@@ -8,6 +8,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
+using MyClassLibrary;
 
 
 public partial class DailyTimeTable : System.Web.UI.Page

@@ -12,10 +12,8 @@ using System.IO;
 using System.Data.SqlClient;
 using CReposit;
 
-public partial class DailyTimeTable : System.Web.UI.Page
+public partial class DailyTimeTablePdf : System.Web.UI.Page
 {
-    public static string FormDate;
-    public static string ToDate;
 
     protected void Page_Load(object sender, EventArgs e)
     {

@@ -1,0 +1,16 @@
+using System.Web.UI;
+using System.Web.UI.WebControls;
+
+namespace ExportToPDF
+{
+    public class RptMaster
+    {
+        /// <summary>
+        /// Opens the page's date picker on the given box once the response has loaded.
+        /// </summary>
+        public static void ShowCalendar(TextBox textBox)
+        {
+            ScriptManager.RegisterStartupScript(textBox.Page, typeof(RptMaster), "calendar", "$('#" + textBox.ClientID + "').datetimepicker('show');", true);
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using System.Data;
+using System.Data.SqlClient;
+
+namespace MyClassLibrary
+{
+    /// <summary>
+    /// Runs a command on a given connection and hands back what it returns.
+    /// </summary>
+    public static class SqlHelper
+    {
+        /// <summary>
+        /// Runs the command on the connection, opening it when it is closed and closing it again
+        /// afterwards, and returns every result set it gives.
+        /// </summary>
+        public static DataSet ExecuteDataset(SqlConnection connection, CommandType commandType, string commandText, params SqlParameter[] commandParameters)
+        {
+            bool mustClose = connection.State == ConnectionState.Closed;
+            try
+            {
+                if (mustClose)
+                {
+                    connection.Open();
+                }
+                using (SqlCommand command = new SqlCommand(commandText, connection))
+                using (SqlDataAdapter adapter = new SqlDataAdapter(command))
+                {
+                    command.CommandType = commandType;
+                    if (commandParameters != null)
+                    {
+                        command.Parameters.AddRange(commandParameters);
+                    }
+                    DataSet ds = new DataSet();
+                    adapter.Fill(ds);
+                    return ds;
+                }
+            }
+            finally
+            {
+                if (mustClose)
+                {
+                    connection.Close();
+                }
+            }
+        }
+    }
+}
