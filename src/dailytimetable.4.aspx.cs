@@ -67,7 +67,7 @@ public partial class DailyTimeTable : System.Web.UI.Page, System.Web.SessionStat
         {
             // A script registered with the same type and key is not added twice, so only the first
             // error alert in a request is shown.
-            ScriptManager.RegisterStartupScript(this, this.GetType(), "script", "alert(" + ex.Message + " );", true);
+            ScriptManager.RegisterStartupScript(this, this.GetType(), "script", "alert(" + HttpUtility.JavaScriptStringEncode(ex.Message, true) + " );", true);
         }
 
     }
@@ -124,7 +124,7 @@ public partial class DailyTimeTable : System.Web.UI.Page, System.Web.SessionStat
         }
         catch (Exception ex)
         {
-            ScriptManager.RegisterStartupScript(this, this.GetType(), "script", "alert(" + ex.Message + " );", true);
+            ScriptManager.RegisterStartupScript(this, this.GetType(), "script", "alert(" + HttpUtility.JavaScriptStringEncode(ex.Message, true) + " );", true);
         }
     }
 
@@ -165,7 +165,7 @@ public partial class DailyTimeTable : System.Web.UI.Page, System.Web.SessionStat
         }
         catch (Exception ex)
         {
-            ScriptManager.RegisterStartupScript(this, this.GetType(), "script", "alert(" + ex.Message + " );", true);
+            ScriptManager.RegisterStartupScript(this, this.GetType(), "script", "alert(" + HttpUtility.JavaScriptStringEncode(ex.Message, true) + " );", true);
         }
 
     }
@@ -259,7 +259,7 @@ public partial class DailyTimeTable : System.Web.UI.Page, System.Web.SessionStat
         }
         catch (Exception ex)
         {
-            ScriptManager.RegisterStartupScript(this, this.GetType(), "script", "alert(" + ex.Message + " );", true);
+            ScriptManager.RegisterStartupScript(this, this.GetType(), "script", "alert(" + HttpUtility.JavaScriptStringEncode(ex.Message, true) + " );", true);
         }
     }
 
@@ -357,7 +357,7 @@ public partial class DailyTimeTable : System.Web.UI.Page, System.Web.SessionStat
         }
         catch (Exception ex)
         {
-            ScriptManager.RegisterStartupScript(this, this.GetType(), "script", "alert(" + ex.Message + " );", true);
+            ScriptManager.RegisterStartupScript(this, this.GetType(), "script", "alert(" + HttpUtility.JavaScriptStringEncode(ex.Message, true) + " );", true);
         }
     }
 
@@ -467,7 +467,7 @@ public partial class DailyTimeTable : System.Web.UI.Page, System.Web.SessionStat
         }
         catch (Exception ex)
         {
-            ScriptManager.RegisterStartupScript(this, this.GetType(), "script", "alert(" + ex.Message + " );", true);
+            ScriptManager.RegisterStartupScript(this, this.GetType(), "script", "alert(" + HttpUtility.JavaScriptStringEncode(ex.Message, true) + " );", true);
         }
     }
 
@@ -555,7 +555,7 @@ public partial class DailyTimeTable : System.Web.UI.Page, System.Web.SessionStat
                 }
                 catch (Exception ex)
                 {
-                    ScriptManager.RegisterStartupScript(this, this.GetType(), "script", "alert(" + ex.Message + " );", true);
+                    ScriptManager.RegisterStartupScript(this, this.GetType(), "script", "alert(" + HttpUtility.JavaScriptStringEncode(ex.Message, true) + " );", true);
                 }
             }
             else
@@ -570,7 +570,7 @@ public partial class DailyTimeTable : System.Web.UI.Page, System.Web.SessionStat
         }
         catch (Exception ex)
         {
-            ScriptManager.RegisterStartupScript(this, this.GetType(), "script", "alert(" + ex.Message + " );", true);
+            ScriptManager.RegisterStartupScript(this, this.GetType(), "script", "alert(" + HttpUtility.JavaScriptStringEncode(ex.Message, true) + " );", true);
         }
     }
 
@@ -681,7 +681,7 @@ public partial class DailyTimeTable : System.Web.UI.Page, System.Web.SessionStat
                 }
                 catch (Exception ex)
                 {
-                    ScriptManager.RegisterStartupScript(this, this.GetType(), "script", "alert(" + ex.Message + " );", true);
+                    ScriptManager.RegisterStartupScript(this, this.GetType(), "script", "alert(" + HttpUtility.JavaScriptStringEncode(ex.Message, true) + " );", true);
                 }
             }
             else
@@ -698,7 +698,7 @@ public partial class DailyTimeTable : System.Web.UI.Page, System.Web.SessionStat
         }
         catch (Exception ex)
         {
-            ScriptManager.RegisterStartupScript(this, this.GetType(), "script", "alert(" + ex.Message + " );", true);
+            ScriptManager.RegisterStartupScript(this, this.GetType(), "script", "alert(" + HttpUtility.JavaScriptStringEncode(ex.Message, true) + " );", true);
         }
     }
 
