@@ -66,7 +66,7 @@ public partial class DailyTimeTablePdf : System.Web.UI.Page
 
             case 2:
                 FillYear();
-                Tt_Area(DLstYear,DLstddlUni, DLstddlInst, DLstddlStream, DLstddlSem, DLstddlArea, DLstddlsub, DArea, DSub, DTT);
+                Tt_Area(DLstYear,DLstddlUni, DLstddlInst, DLstddlStream, DLstddlSem, DLstddlClass, DLstddlsub, DArea, DSub, DTT);
                
                 Reset();
 
@@ -150,25 +150,25 @@ public partial class DailyTimeTablePdf : System.Web.UI.Page
         string Class = lstClass.Items.Count > 0 ? Utilities.RemoveDuplicateSelection(lstClass, false) : "Null";
         
         
-        if (Lstddlsub.SelectedIndex > -1)
+        if (lstClass.SelectedIndex > -1)
         {
             DataTable dt = CClass.GetDatatable("EXEC [ProcTimeTable] @SelectionMode=3,@AcademicYear='" + SqlText(Year) + "',@LevelId='" + SqlText(Uni) + "',@FacultyId='" + SqlText(Inst) + "',@CourseId='" + SqlText(Stream) + "',@SemType='" + SqlText(Sem) + "',@ClassId='" + SqlText(Class) + "'");
             if (dt.Rows.Count > 1)
             {
                 // single row shows only blank item
                 CClass.BindListToDropdown(lstEmp, dt, dt.Columns[1].ColumnName, dt.Columns[0].ColumnName);
-                EmpDiv.Attributes.Add("style", "height:auto;display:auto;display:block");
+                EmpDiv.Attributes.Add("style", "height:auto;display:block");
             }
             else
             {
                 lstEmp.Items.Clear();
-                EmpDiv.Attributes.Add("style", "height:auto;display:auto;display:none");
+                EmpDiv.Attributes.Add("style", "height:auto;display:none");
             }
         }
         else
         {
             lstEmp.Items.Clear();
-            EmpDiv.Attributes.Add("style", "height:auto;display:auto;display:none");
+            EmpDiv.Attributes.Add("style", "height:auto;display:none");
         }
         NextDiv.Attributes.Add("style", "height:auto;display:inline");
 
@@ -564,7 +564,7 @@ public partial class DailyTimeTablePdf : System.Web.UI.Page
 
     protected void LstddlClass_SelectedIndexChanged(object sender, EventArgs e)
     {
-        TTarea.Attributes.Add("style", "height:auto;display:auto;display:block");
+        TTarea.Attributes.Add("style", "height:auto;display:block");
         string levelid = LstddlUni.SelectedIndex > 0 ? Utilities.RemoveDuplicateSelection(LstddlUni, false) : "Null";
         string faculty = LstddlInst.SelectedIndex > 0 ? Utilities.RemoveDuplicateSelection(LstddlInst, false) : "Null";
         string courseid = LstddlStream.SelectedIndex > 0 ? LstddlStream.SelectedValue : "Null";
@@ -607,7 +607,7 @@ public partial class DailyTimeTablePdf : System.Web.UI.Page
                 break;
 
             case 2:
-                Tt_Area(DLstYear, DLstddlUni, DLstddlInst, DLstddlStream, DLstddlSem, DLstddlArea, DLstddlsub, DArea, DSub, DTT);
+                Tt_Area(DLstYear, DLstddlUni, DLstddlInst, DLstddlStream, DLstddlSem, DLstddlClass, DLstddlsub, DArea, DSub, DTT);
                 break;
         }
     }
@@ -744,8 +744,8 @@ public partial class DailyTimeTablePdf : System.Web.UI.Page
 
     protected void DLstddlClass_SelectedIndexChanged(object sender, EventArgs e)
     {
-        DTT.Attributes.Add("style", "height:auto;display:auto;display:block");
-        TTsub.Attributes.Add("style", "height:auto;display:auto;display:block");
+        DTT.Attributes.Add("style", "height:auto;display:block");
+        TTsub.Attributes.Add("style", "height:auto;display:block");
         string levelid = DLstddlUni.SelectedIndex > 0 ? Utilities.RemoveDuplicateSelection(DLstddlUni, false) : "Null";
         string faculty = DLstddlInst.SelectedIndex > 0 ? Utilities.RemoveDuplicateSelection(DLstddlInst, false) : "Null";
         string courseid = DLstddlStream.SelectedIndex > 0 ? DLstddlStream.SelectedValue : "Null";
@@ -787,10 +787,10 @@ public partial class DailyTimeTablePdf : System.Web.UI.Page
     public void Reset()
     {
         LstArea.SelectedIndex = -1;
-        TTarea.Attributes.Add("style", "height:auto;display:auto;display:none");
+        TTarea.Attributes.Add("style", "height:auto;display:none");
         Lstddlsub.Items.Clear();
-        TTsub.Attributes.Add("style", "height:auto;display:auto;display:none");
-        DTT.Attributes.Add("style", "height:auto;display:auto;display:none");
+        TTsub.Attributes.Add("style", "height:auto;display:none");
+        DTT.Attributes.Add("style", "height:auto;display:none");
     }
     #endregion
 
