@@ -114,7 +114,7 @@
                 </div>
             </div>
             </div>
-            <div class="clearfix">
+            <div style="clear: both">
                 <asp:Button ID="btnPrint" runat="server" Text="Print" CssClass="btn btn-primary" OnClick="btnPrint_Click" />
             </div>
             <rsweb:ReportViewer ID="ReportViewer1" runat="server" />

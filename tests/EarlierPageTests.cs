@@ -101,7 +101,7 @@ public class EarlierPageTests
 
         await form.Press("btnShowToDt");
 
-        Assert.Contains("$('#ctl00_ContentPlaceHolder1_txtDtodate').datetimepicker('show');", form.Html);
+        Assert.Contains("setCalenderDateTime('ctl00_ContentPlaceHolder1_txtDtodate'); $('#ctl00_ContentPlaceHolder1_txtDtodate').datetimepicker('show');", form.Html);
     }
 
     [Fact]

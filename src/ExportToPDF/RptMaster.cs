@@ -10,7 +10,7 @@ namespace ExportToPDF
         /// </summary>
         public static void ShowCalendar(TextBox textBox)
         {
-            ScriptManager.RegisterStartupScript(textBox.Page, typeof(RptMaster), "calendar", "$('#" + textBox.ClientID + "').datetimepicker('show');", true);
+            ScriptManager.RegisterStartupScript(textBox.Page, typeof(RptMaster), "calendar", "setCalenderDateTime('" + textBox.ClientID + "'); $('#" + textBox.ClientID + "').datetimepicker('show');", true);
         }
     }
 }
