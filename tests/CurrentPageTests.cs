@@ -7,9 +7,13 @@ public class CurrentPageTests
 {
     const string Page = "DailyTimeTable.aspx";
 
-    static async Task<WebForm> MasterDownToClass(string year = "2039-40")
+    static async Task<WebForm> MasterDownToClass(string year = "2039-40", string reportType = null)
     {
         WebForm form = await WebForm.Open(Page);
+        if (reportType != null)
+        {
+            await form.Change("ddlMTTReport", reportType);
+        }
         await form.Change("ListYear", year);
         await form.Change("LstddlUni", "State University");
         await form.Change("LstddlInst", "Engineering");
@@ -114,13 +118,7 @@ public class CurrentPageTests
     [Fact]
     public async Task MyTimeTableListsTheSignedInEmployeeAloneWithHisSubjects()
     {
-        WebForm form = await WebForm.Open(Page);
-        await form.Change("ddlMTTReport", "My Time Table");
-        await form.Change("ListYear", "2039-40");
-        await form.Change("LstddlUni", "State University");
-        await form.Change("LstddlInst", "ALL");
-        await form.Change("LstddlStream", "ALL");
-        await form.Change("LstddlSem", "ALL");
+        WebForm form = await MasterDownToClass(reportType: "My Time Table");
         await form.Change("LstddlClass", "ALL");
 
         Assert.Equal(new[] { "Ravi Kumar" }, form.Texts("LstddlEmp"));
@@ -205,13 +203,7 @@ public class CurrentPageTests
     [Fact]
     public async Task MasterPrintShowsTheServerReportWithAllExpanded()
     {
-        WebForm form = await WebForm.Open(Page);
-        await form.Change("ddlMTTReport", "Subject Wise");
-        await form.Change("ListYear", "ALL");
-        await form.Change("LstddlUni", "State University");
-        await form.Change("LstddlInst", "Engineering");
-        await form.Change("LstddlStream", "B.Tech CS");
-        await form.Change("LstddlSem", "Semester 1");
+        WebForm form = await MasterDownToClass("ALL", "Subject Wise");
         await form.Change("LstddlClass", "CS-1A");
         await form.Change("LstddlEmp", "ALL");
         form.Choose("Lstddlsub", "DS");
