@@ -14,7 +14,6 @@ using CReposit;
 
 public partial class DailyTimeTablePdf : System.Web.UI.Page
 {
-
     protected void Page_Load(object sender, EventArgs e)
     {
 
