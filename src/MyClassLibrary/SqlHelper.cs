@@ -9,37 +9,22 @@ namespace MyClassLibrary
     public static class SqlHelper
     {
         /// <summary>
-        /// Runs the command on the connection, opening it when it is closed and closing it again
-        /// afterwards, and returns every result set it gives.
+        /// Runs the command on the connection and returns every result set it gives. The adapter
+        /// opens the connection when it is closed and closes it again afterwards.
         /// </summary>
         public static DataSet ExecuteDataset(SqlConnection connection, CommandType commandType, string commandText, params SqlParameter[] commandParameters)
         {
-            bool mustClose = connection.State == ConnectionState.Closed;
-            try
+            using (SqlCommand command = new SqlCommand(commandText, connection))
+            using (SqlDataAdapter adapter = new SqlDataAdapter(command))
             {
-                if (mustClose)
+                command.CommandType = commandType;
+                if (commandParameters != null)
                 {
-                    connection.Open();
+                    command.Parameters.AddRange(commandParameters);
                 }
-                using (SqlCommand command = new SqlCommand(commandText, connection))
-                using (SqlDataAdapter adapter = new SqlDataAdapter(command))
-                {
-                    command.CommandType = commandType;
-                    if (commandParameters != null)
-                    {
-                        command.Parameters.AddRange(commandParameters);
-                    }
-                    DataSet ds = new DataSet();
-                    adapter.Fill(ds);
-                    return ds;
-                }
-            }
-            finally
-            {
-                if (mustClose)
-                {
-                    connection.Close();
-                }
+                DataSet ds = new DataSet();
+                adapter.Fill(ds);
+                return ds;
             }
         }
     }

@@ -37,6 +37,18 @@ namespace Microsoft.Reporting.WebForms
 
         public string Name { get; set; }
         public List<string> Values { get; private set; }
+
+        /// <summary>
+        /// Sets each parameter in the list, in place of one of the same name.
+        /// </summary>
+        internal static void Set(List<ReportParameter> list, IEnumerable<ReportParameter> parameters)
+        {
+            foreach (ReportParameter p in parameters)
+            {
+                list.RemoveAll(old => old.Name == p.Name);
+                list.Add(p);
+            }
+        }
     }
 
     public class ReportDataSource
@@ -60,11 +72,7 @@ namespace Microsoft.Reporting.WebForms
 
         public void SetParameters(IEnumerable<ReportParameter> parameters)
         {
-            foreach (ReportParameter p in parameters)
-            {
-                Parameters.RemoveAll(old => old.Name == p.Name);
-                Parameters.Add(p);
-            }
+            ReportParameter.Set(Parameters, parameters);
         }
 
         public void Refresh()
@@ -87,11 +95,7 @@ namespace Microsoft.Reporting.WebForms
 
         public void SetParameters(IEnumerable<ReportParameter> values)
         {
-            foreach (ReportParameter p in values)
-            {
-                parameters.RemoveAll(old => old.Name == p.Name);
-                parameters.Add(p);
-            }
+            ReportParameter.Set(parameters, values);
         }
 
         public byte[] Render(string format, string deviceInfo, out string mimeType, out string encoding, out string fileNameExtension, out string[] streams, out Warning[] warnings)

@@ -182,7 +182,6 @@ sealed class TdsSession
         }
         string database = LoginString(data, 68);
 
-        TokenWriter reply = new TokenWriter();
         try
         {
             MySqlConnectionStringBuilder cs = new MySqlConnectionStringBuilder
@@ -199,11 +198,10 @@ sealed class TdsSession
         }
         catch (MySqlException ex)
         {
-            reply.Error(ex.Number, ex.Message);
-            reply.Write(Done(0xFD, 0x02, 0));
-            return reply.ToArray();
+            return Failure(ex.Number, ex.Message, 0xFD);
         }
 
+        TokenWriter reply = new TokenWriter();
         reply.EnvChange(1, Encoding.Unicode.GetBytes(database), database.Length, Array.Empty<byte>(), 0);
         reply.EnvChange(7, Collation, Collation.Length, Array.Empty<byte>(), 0);
         string size = packetSize.ToString(CultureInfo.InvariantCulture);
@@ -255,10 +253,7 @@ sealed class TdsSession
         int nameLength = BinaryPrimitives.ReadUInt16LittleEndian(data.AsSpan(at));
         if (nameLength == 0xFFFF)
         {
-            TokenWriter refused = new TokenWriter();
-            refused.Error(50000, "Calls by procedure id are not supported.");
-            refused.Write(Done(0xFE, 0x02, 0));
-            return refused.ToArray();
+            return Failure(50000, "Calls by procedure id are not supported.", 0xFE);
         }
         string name = Encoding.Unicode.GetString(data, at + 2, nameLength * 2);
         at += 2 + nameLength * 2 + 2;
@@ -270,10 +265,7 @@ sealed class TdsSession
             byte type = data[at];
             if (type != 0xE7)
             {
-                TokenWriter refused = new TokenWriter();
-                refused.Error(50000, "Parameter @" + parameter + " has a type (0x" + type.ToString("X2") + ") other than NVARCHAR.");
-                refused.Write(Done(0xFE, 0x02, 0));
-                return refused.ToArray();
+                return Failure(50000, "Parameter @" + parameter + " has a type (0x" + type.ToString("X2") + ") other than NVARCHAR.", 0xFE);
             }
             at += 1 + 2 + 5;
             int length = BinaryPrimitives.ReadUInt16LittleEndian(data.AsSpan(at));
@@ -367,10 +359,7 @@ sealed class TdsSession
         }
         catch (MySqlException ex)
         {
-            reply = new TokenWriter();
-            reply.Error(ex.Number, ex.Message);
-            reply.Write(Done(doneToken, 0x02, 0));
-            return reply.ToArray();
+            return Failure(ex.Number, ex.Message, doneToken);
         }
         if (doneToken == 0xFE)
         {
@@ -388,6 +377,17 @@ sealed class TdsSession
             return date.ToString(date.TimeOfDay == TimeSpan.Zero ? "yyyy-MM-dd" : "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
         }
         return value is byte[] bytes ? Encoding.UTF8.GetString(bytes) : System.Convert.ToString(value, CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>
+    /// An ERROR token and the DONE (or DONEPROC) that ends the reply with its error bit.
+    /// </summary>
+    static byte[] Failure(int number, string message, byte doneToken)
+    {
+        TokenWriter reply = new TokenWriter();
+        reply.Error(number, message);
+        reply.Write(Done(doneToken, 0x02, 0));
+        return reply.ToArray();
     }
 
     static byte[] Done(byte token, ushort status, long rows)
