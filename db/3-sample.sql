@@ -1,7 +1,9 @@
--- A small sample campus. The academic years from 2039-40 on lie ahead; 2020-21 is past.
+-- A small sample campus. The academic years from 2039-40 on lie ahead; 2020-21 is past, and year 4
+-- is the one under way (from June) on the day the data is loaded.
 USE WelbeNia;
 
 INSERT INTO tblAcademicYear VALUES (1, '2020-21', 1), (2, '2039-40', 1), (3, '2040-41', 1);
+INSERT INTO tblAcademicYear SELECT 4, CONCAT(y, '-', RIGHT(y + 1, 2)), 1 FROM (SELECT YEAR(CURDATE() - INTERVAL 5 MONTH) AS y) d;
 INSERT INTO University VALUES (1, 'State University'), (2, 'City University');
 INSERT INTO Department VALUES (1, 1, 'Engineering', 'Academic', 1), (2, 1, 'Science', 'Academic', 1), (3, 2, 'Commerce', 'Academic', 1), (4, 2, 'Arts', 'Academic', 1);
 INSERT INTO Stream VALUES (1, 1, 'B.Tech CS'), (2, 1, 'B.Tech ME'), (3, 2, 'B.Sc Physics'), (4, 3, 'B.Com'), (5, 4, 'BA English');

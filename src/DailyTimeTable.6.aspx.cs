@@ -247,7 +247,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
                             DLstddlInst.DataTextField = "InstAlias";
                             DLstddlInst.DataValueField = "InstituteId";
                             DLstddlInst.DataBind();
-                            ScriptManager.RegisterStartupScript(this.Page, this.GetType(), Guid.NewGuid().ToString(), "$('#ctl00_ContentPlaceHolder1_LstddlUni').trigger('chosen:open');", true);
+                            ScriptManager.RegisterStartupScript(this.Page, this.GetType(), Guid.NewGuid().ToString(), "$('#ctl00_ContentPlaceHolder1_DLstddlUni').trigger('chosen:open');", true);
                             if (dt3.Rows.Count > 0)
                             {
                                 DLstddlInst.Items.Insert(0, new ListItem("ALL", "0"));

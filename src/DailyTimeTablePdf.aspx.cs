@@ -83,7 +83,7 @@ public partial class DailyTimeTablePdf : System.Web.UI.Page
         DataTable dt = CClass.GetDatatable("Select Convert(Varchar(100),Id)As ID,Year Year from tblAcademicYear where Status=1 Order By ID Desc");
         for (i = dt.Rows.Count - 1; i >= 0; i--)
         {
-        if (((Convert.ToDateTime(dt.Rows[i]["Year"].ToString().Substring(0, 4) + "-06-01"))) < Dt)
+        if (((Convert.ToDateTime(dt.Rows[i]["Year"].ToString().Substring(0, 4) + "-06-01").AddYears(1))) < Dt)
             {
                 DLstYear.Items.Clear();
 
@@ -189,9 +189,9 @@ public partial class DailyTimeTablePdf : System.Web.UI.Page
             }
             else
             {
-                AreaDiv.Attributes.Add("style", "height:auto;display:false");
-                SubDiv.Attributes.Add("style", "height:auto;display:false");
-                NextDiv.Attributes.Add("style", "height:auto;display:false");
+                AreaDiv.Attributes.Add("style", "height:auto;display:none");
+                SubDiv.Attributes.Add("style", "height:auto;display:none");
+                NextDiv.Attributes.Add("style", "height:auto;display:none");
             }
         }
         else // it si for Daily Time Table
@@ -208,9 +208,9 @@ public partial class DailyTimeTablePdf : System.Web.UI.Page
             }
             else
             {
-                AreaDiv.Attributes.Add("style", "height:auto;display:false");
-                SubDiv.Attributes.Add("style", "height:auto;display:false");
-                NextDiv.Attributes.Add("style", "height:auto;display:false");
+                AreaDiv.Attributes.Add("style", "height:auto;display:none");
+                SubDiv.Attributes.Add("style", "height:auto;display:none");
+                NextDiv.Attributes.Add("style", "height:auto;display:none");
             }
         }
     }
@@ -249,17 +249,17 @@ public partial class DailyTimeTablePdf : System.Web.UI.Page
             {
                 SelectionMode = "2";
             }
-                DataTable dtData = CClass.GetDatatable("EXEC [ProcTimeTable] @SelectionMode=" + SelectionMode + ",@AcademicYear='" + SqlText(DLstYear.SelectedValue) + "',@LevelId='" + SqlText(DLstddlUni.SelectedValue) + "',@FacultyId='" + SqlText(DLstddlInst.SelectedValue) + "',@CourseId='" + SqlText(DLstddlStream.SelectedItem.Value) + "',@SemType='" + SqlText(DLstddlSem.SelectedValue) + "',@ClassId='" + SqlText(DLstddlClass.SelectedValue) + "',@EmployeeId='" + SqlText(Utilities.RemoveDuplicateSelection(DLstddlEmp, false)) + "',@AreaId='" + SqlText(Lstddlsub.SelectedValue) + "'  ");
+                DataTable dtData = CClass.GetDatatable("EXEC [ProcTimeTable] @SelectionMode=" + SelectionMode + ",@AcademicYear='" + SqlText(DLstYear.SelectedValue) + "',@LevelId='" + SqlText(DLstddlUni.SelectedValue) + "',@FacultyId='" + SqlText(DLstddlInst.SelectedValue) + "',@CourseId='" + SqlText(DLstddlStream.SelectedValue) + "',@SemType='" + SqlText(DLstddlSem.SelectedValue) + "',@ClassId='" + SqlText(DLstddlClass.SelectedValue) + "',@EmployeeId='" + SqlText(Utilities.RemoveDuplicateSelection(DLstddlEmp, false)) + "',@AreaId='" + SqlText(DLstddlsub.SelectedValue) + "'  ");
 
                 ReportDataSource Datasrc = new ReportDataSource();
                 ReportParameter[] parameter = new ReportParameter[9];
                 parameter[0] = new ReportParameter("Value", TimeTableType);
                 parameter[1] = new ReportParameter("BGValue", dttemp.Rows.Count > 0 ? dttemp.Rows[0]["Name"].ToString().Trim() : "");
                 parameter[2] = new ReportParameter("DtCheck", System.DateTime.Now.ToString("dd-MM-yyyy"));
-                parameter[3] = new ReportParameter("AreaName", DLstYear.SelectedItem.Text + "-" + DLstddlUni.SelectedItem.Text + "-" + DLstddlInst.SelectedItem.Text + "-" + DLstddlStream.SelectedItem.Text);
-                parameter[4] = new ReportParameter("ClassNSem", DLstddlSem.SelectedItem.Text + "-" + DLstddlClass.SelectedItem.Text); // Department is Class
+                parameter[3] = new ReportParameter("AreaName", DLstYear.SelectedItem?.Text + "-" + DLstddlUni.SelectedItem?.Text + "-" + DLstddlInst.SelectedItem?.Text + "-" + DLstddlStream.SelectedItem?.Text);
+                parameter[4] = new ReportParameter("ClassNSem", DLstddlSem.SelectedItem?.Text + "-" + DLstddlClass.SelectedItem?.Text); // Department is Class
                 parameter[5] = new ReportParameter("Emp", DLstddlEmp.Items.Count > 0 ? Utilities.RemoveDuplicateSelection(DLstddlEmp, true) : "");
-                parameter[6] = new ReportParameter("SubArea", Utilities.RemoveDuplicateSelection(Lstddlsub, true));
+                parameter[6] = new ReportParameter("SubArea", Utilities.RemoveDuplicateSelection(DLstddlsub, true));
                 parameter[7] = new ReportParameter("FromDt", "");
                 parameter[8] = new ReportParameter("Todt", "");
 
@@ -335,6 +335,7 @@ public partial class DailyTimeTablePdf : System.Web.UI.Page
                 Response.AddHeader("Content-Disposition", "attachment; filename=" + ddlMTTReport.SelectedValue+".pdf");
                 Response.ContentType = "application/pdf";
                 Response.BinaryWrite(bytes);
+                Response.End();
         }
         else
         {
@@ -378,14 +379,14 @@ public partial class DailyTimeTablePdf : System.Web.UI.Page
                 Div1.Disabled=true;
                 SelectionMode = "7";
             }
-                DataTable dtData = CClass.GetDatatable("EXEC [ProcTimeTable] @SelectionMode=" + SelectionMode + ",@AcademicYear='" + SqlText(DLstYear.SelectedValue) + "',@LevelId='" + SqlText(DLstddlUni.SelectedValue) + "',@FacultyId='" + SqlText(DLstddlInst.SelectedValue) + "',@CourseId='" + SqlText(DLstddlStream.SelectedItem.Value) + "',@SemType='" + SqlText(DLstddlSem.SelectedValue) + "',@ClassId='" + SqlText(DLstddlClass.SelectedValue) + "',@EmployeeId='" + SqlText(Utilities.RemoveDuplicateSelection(DLstddlEmp, false)) + "',@AreaId='" + SqlText(DLstddlsub.SelectedValue) + "',@FromDate='" + SqlText(txtDFromDate.Text) + "',@ToDate='" + SqlText(Convert.ToString(CClass.checknulldate(txtDtodate.Text))) + "'");
+                DataTable dtData = CClass.GetDatatable("EXEC [ProcTimeTable] @SelectionMode=" + SelectionMode + ",@AcademicYear='" + SqlText(DLstYear.SelectedValue) + "',@LevelId='" + SqlText(DLstddlUni.SelectedValue) + "',@FacultyId='" + SqlText(DLstddlInst.SelectedValue) + "',@CourseId='" + SqlText(DLstddlStream.SelectedValue) + "',@SemType='" + SqlText(DLstddlSem.SelectedValue) + "',@ClassId='" + SqlText(DLstddlClass.SelectedValue) + "',@EmployeeId='" + SqlText(Utilities.RemoveDuplicateSelection(DLstddlEmp, false)) + "',@AreaId='" + SqlText(DLstddlsub.SelectedValue) + "',@FromDate='" + SqlText(txtDFromDate.Text) + "',@ToDate='" + SqlText(Convert.ToString(CClass.checknulldate(txtDtodate.Text))) + "'");
                 ReportDataSource Datasrc = new ReportDataSource();
                 ReportParameter[] parameter = new ReportParameter[6];
                 parameter[0] = new ReportParameter("Value", TimeTableType);
                 parameter[1] = new ReportParameter("BGValue", dttemp.Rows.Count > 0 ? dttemp.Rows[0]["Name"].ToString().Trim() : "");
                 parameter[2] = new ReportParameter("DtCheck", System.DateTime.Now.ToString("dd-MM-yyyy"));
-                parameter[3] = new ReportParameter("AreaName", DLstYear.SelectedItem.Text + "-" + DLstddlUni.SelectedItem.Text + "-" + DLstddlInst.SelectedItem.Text + "-" + DLstddlStream.SelectedItem.Text);
-                parameter[4] = new ReportParameter("ClassNSem", DLstddlSem.SelectedItem.Text + "-" + DLstddlClass.SelectedItem.Text); // Department is Class
+                parameter[3] = new ReportParameter("AreaName", DLstYear.SelectedItem?.Text + "-" + DLstddlUni.SelectedItem?.Text + "-" + DLstddlInst.SelectedItem?.Text + "-" + DLstddlStream.SelectedItem?.Text);
+                parameter[4] = new ReportParameter("ClassNSem", DLstddlSem.SelectedItem?.Text + "-" + DLstddlClass.SelectedItem?.Text); // Department is Class
                 parameter[5] = new ReportParameter("Emp", DLstddlEmp.Items.Count > 0 ? Utilities.RemoveDuplicateSelection(DLstddlEmp, true) : "");
 
 
@@ -421,6 +422,7 @@ public partial class DailyTimeTablePdf : System.Web.UI.Page
                 Response.AddHeader("Content-Disposition", "attachment; filename=" + ddlDTTReport.SelectedValue + ".pdf");
                 Response.ContentType = "application/pdf";
                 Response.BinaryWrite(bytes);
+                Response.End();
            }
         #endregion
     }

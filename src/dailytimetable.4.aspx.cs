@@ -112,10 +112,9 @@ public partial class DailyTimeTable : System.Web.UI.Page, System.Web.SessionStat
             }
             else if (ddlMTTReport.SelectedValue.ToString() == "My Time Table")
             {
-
-                // Only the subject panel is set here, so the employee and area panels keep
-                // whatever visibility the previous selection gave them.
+                TTEmp.Visible = true;
                 TTsub.Visible = true;
+                TTarea.Visible = false;
                 MTTBindEmployee();
             }
 

@@ -22,7 +22,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
         try
         {
             // Staff choices only count once DLstddlSem has a value; otherwise the list is reset to
-            // a single disabled placeholder and the earlier joined selection is still returned.
+            // a single disabled placeholder and nothing is returned.
             if (DLstddlSem.SelectedValue != null && !string.IsNullOrEmpty(DLstddlSem.SelectedValue))
             {
                 string[] numbers = selectedValues.Split(',');
@@ -59,6 +59,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
                 DLstddlEmp.Items.Clear();
                 DLstddlEmp.Items.Insert(0, new System.Web.UI.WebControls.ListItem("Select Department", "0"));
                 DLstddlEmp.Enabled = false;
+                selectedValues = string.Empty;
             }
         }
         catch (Exception ex)

@@ -50,14 +50,15 @@ public class EarlierPageTests
     }
 
     [Fact]
-    public async Task AReportTypeFillsTheYearsStillAhead()
+    public async Task AReportTypeFillsTheYearsNotYetOver()
     {
         WebForm form = await WebForm.Open(Page);
 
         await form.Change("ddlMTTReport", "Select");
         await form.Change("ddlMTTReport", "Available Slots");
 
-        Assert.Equal(new[] { "2039-40", "2040-41" }, form.Texts("DLstYear"));
+        int current = DateTime.Now.AddMonths(-5).Year;
+        Assert.Equal(new[] { "2039-40", "2040-41", current + "-" + (current + 1) % 100 }, form.Texts("DLstYear"));
     }
 
     [Fact]
@@ -107,15 +108,24 @@ public class EarlierPageTests
     [Fact]
     public async Task MasterPrintDownloadsThePdfOfTheChosenReport()
     {
+        WebForm early = await WebForm.Open(Page);
+        await early.Change("ddlMTTReport", "Available Slots");
+        await early.Press("btnPrint");
+        Assert.Contains("(AreaName: ---) Tj", PdfText(early));
+
         WebForm form = await DownToClass("ddlMTTReport", "Available Slots");
         await form.Change("DLstddlClass", "CS-1A");
         form.Choose("DLstddlEmp", "Asha Rao");
+        form.Choose("DLstddlsub", "Lab A(Laboratory)");
 
         await form.Press("btnPrint");
 
         string pdf = PdfText(form);
         Assert.Equal("attachment; filename=2.pdf", form.Response.Content.Headers.ContentDisposition.ToString());
         Assert.StartsWith("%PDF-1.4", pdf);
+        Assert.EndsWith("%%EOF\n", pdf);
+        Assert.Contains(@"(SubArea: Lab A\(Laboratory\)) Tj", pdf);
+        Assert.DoesNotContain("Room 101) Tj", pdf);
         Assert.Contains("(rptTTAvailableSlot) Tj", pdf);
         Assert.Contains("(AreaName: 2039-40-State University-Engineering-B.Tech CS) Tj", pdf);
         Assert.Contains("(ClassNSem: Semester 1-CS-1A) Tj", pdf);
@@ -136,6 +146,7 @@ public class EarlierPageTests
         string pdf = PdfText(form);
         Assert.Equal("attachment; filename=13.pdf", form.Response.Content.Headers.ContentDisposition.ToString());
         Assert.Contains("(RptProgramWiseListingStructure) Tj", pdf);
+        Assert.EndsWith("%%EOF\n", pdf);
         Assert.Contains("(BGValue: Daily Time Table) Tj", pdf);
         Assert.Contains("(14-11-2039 | 1 | CS-1B | MATH1 | Ravi Kumar | Room 102) Tj", pdf);
         Assert.DoesNotContain("07-11-2039", pdf);
