@@ -27,7 +27,9 @@ public class EarlierPageTests
     static string PdfText(WebForm form)
     {
         Assert.Equal("application/pdf", form.Response.Content.Headers.ContentType.MediaType);
-        return Encoding.Latin1.GetString(form.Body);
+        string pdf = Encoding.Latin1.GetString(form.Body);
+        Assert.EndsWith("%%EOF\n", pdf);
+        return pdf;
     }
 
     [Fact]
@@ -123,7 +125,6 @@ public class EarlierPageTests
         string pdf = PdfText(form);
         Assert.Equal("attachment; filename=2.pdf", form.Response.Content.Headers.ContentDisposition.ToString());
         Assert.StartsWith("%PDF-1.4", pdf);
-        Assert.EndsWith("%%EOF\n", pdf);
         Assert.Contains(@"(SubArea: Lab A\(Laboratory\)) Tj", pdf);
         Assert.DoesNotContain("Room 101) Tj", pdf);
         Assert.Contains("(rptTTAvailableSlot) Tj", pdf);
@@ -146,7 +147,6 @@ public class EarlierPageTests
         string pdf = PdfText(form);
         Assert.Equal("attachment; filename=13.pdf", form.Response.Content.Headers.ContentDisposition.ToString());
         Assert.Contains("(RptProgramWiseListingStructure) Tj", pdf);
-        Assert.EndsWith("%%EOF\n", pdf);
         Assert.Contains("(BGValue: Daily Time Table) Tj", pdf);
         Assert.Contains("(14-11-2039 | 1 | CS-1B | MATH1 | Ravi Kumar | Room 102) Tj", pdf);
         Assert.DoesNotContain("07-11-2039", pdf);
