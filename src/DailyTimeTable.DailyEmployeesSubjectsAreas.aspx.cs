@@ -30,7 +30,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
             {
                 try
                 {
-                    // This runs before the parameter array that passes FormDate and ToDate is
+                    // This runs before the parameter array that passes FromDate and ToDate is
                     // built.
                     Getdate();
 
@@ -105,7 +105,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
                             p[0] = new SqlParameter("@Flag", "DTTGetEmployees");
                             p[1] = new SqlParameter("@AcademicYear", selected);
                             p[2] = new SqlParameter("@StreamID", streamselected);
-                            p[3] = new SqlParameter("@Fdate", FormDate);
+                            p[3] = new SqlParameter("@Fdate", FromDate);
                             p[4] = new SqlParameter("@Tdate", ToDate);
                             p[5] = new SqlParameter("@ClassId", classselectedValue);
                             // Only the first result table is read. The procedure is picked by
@@ -260,7 +260,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
                         p[0] = new SqlParameter("@Flag", "DTTGetSubject");
                         p[1] = new SqlParameter("@AcademicYear", selected);
                         p[2] = new SqlParameter("@StreamID", streamselected);
-                        p[3] = new SqlParameter("@Fdate", FormDate);
+                        p[3] = new SqlParameter("@Fdate", FromDate);
                         p[4] = new SqlParameter("@Tdate", ToDate);
                         p[5] = new SqlParameter("@ClassId", classselectedValue);
                         p[6] = new SqlParameter("@Empcode", empselectedValue);
@@ -437,7 +437,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
     {
         try
         {
-            BindStream();
+            DTTBindStream();
         }
         catch (Exception ex)
         {

@@ -19,27 +19,27 @@ using System.Data.SqlClient;
 
 public partial class DailyTimeTable : System.Web.UI.Page
 {
-    public static string FormDate;
+    public static string FromDate;
     public static string ToDate;
 
     /// <summary>
     /// Converts the two date boxes from "dd-MM-yyyy", with anything after the first space such as a
-    /// time ignored, into "yyyy-MM-dd" strings in FormDate and ToDate for the stored procedure. For
+    /// time ignored, into "yyyy-MM-dd" strings in FromDate and ToDate for the stored procedure. For
     /// example "05-03-2024 10:30" becomes "2024-03-05". An empty box becomes "1900-01-01".
     /// </summary>
     protected void Getdate()
     {
         try
         {
-            // FormDate and ToDate first take the raw text. If parsing throws, they keep that
+            // FromDate and ToDate first take the raw text. If parsing throws, they keep that
             // unconverted text and only an alert is raised, so callers go on to query with it.
-            FormDate = txtDFromDate.Text;
+            FromDate = txtDFromDate.Text;
 
-            string onlyDate = FormDate.Split(' ')[0];
+            string onlyDate = FromDate.Split(' ')[0];
 
             DateTime fromDate = string.IsNullOrEmpty(txtDFromDate.Text) ? DateTime.MinValue : DateTime.ParseExact(onlyDate, "dd-MM-yyyy", System.Globalization.CultureInfo.InvariantCulture);
 
-            FormDate = string.IsNullOrEmpty(txtDFromDate.Text) ? "1900-01-01" : fromDate.ToString("yyyy-MM-dd");
+            FromDate = string.IsNullOrEmpty(txtDFromDate.Text) ? "1900-01-01" : fromDate.ToString("yyyy-MM-dd");
 
             ToDate = txtDtodate.Text;
 
@@ -157,7 +157,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
             // selected. An empty year list therefore empties the university list too.
             if (DLstYear.SelectedValue != null && !string.IsNullOrEmpty(DLstYear.SelectedValue))
             {
-                SqlParameter[] parms2 = { new SqlParameter("@Flag", "DTTGetUinversity"), new SqlParameter("@Fdate", FormDate), new SqlParameter("@Tdate", ToDate) };
+                SqlParameter[] parms2 = { new SqlParameter("@Flag", "DTTGetUinversity"), new SqlParameter("@Fdate", FromDate), new SqlParameter("@Tdate", ToDate) };
                 DataSet ds3 = SqlHelper.ExecuteDataset(con, CommandType.StoredProcedure, "WelbeNia..MasterDailyTimeTable", parms2);
                 DataTable dt3 = ds3.Tables[0];
                 DLstddlUni.DataSource = dt3;
@@ -199,7 +199,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
         {
             if (DLstddlUni.SelectedValue != null && !string.IsNullOrEmpty(DLstddlUni.SelectedValue))
             {
-                // This inner catch shows the error but lets the method continue to BindStream, so
+                // This inner catch shows the error but lets the method continue to DTTBindStream, so
                 // a failed institute load does not stop the rest of the cascade.
                 try
                 {
@@ -239,7 +239,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
                             List<SqlParameter> parms2 = new List<SqlParameter>();
                             parms2.Add(new SqlParameter("@Flag", "DTTGetInstitute"));
                             parms2.Add(new SqlParameter("@UniversityId", selectedValue));
-                            parms2.Add(new SqlParameter("@Fdate", FormDate));
+                            parms2.Add(new SqlParameter("@Fdate", FromDate));
                             parms2.Add(new SqlParameter("@Tdate", ToDate));
                             DataSet ds3 = SqlHelper.ExecuteDataset(con, CommandType.StoredProcedure, "WelbeNia..MasterDailyTimeTable", parms2.ToArray());
                             DataTable dt3 = ds3.Tables[0];
@@ -285,7 +285,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
             }
             // Always called, so streams and every list below them follow the current institute
             // state.
-            BindStream();
+            DTTBindStream();
         }
         catch (Exception Ex)
         {
@@ -297,7 +297,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
     /// Loads streams for the selected institutes and academic years within the date range, applying
     /// the same "ALL" expansion and leading "0," removal to both lists.
     /// </summary>
-    protected void BindStream()
+    protected void DTTBindStream()
     {
         try
         {
@@ -347,7 +347,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
                         parms3.Add(new SqlParameter("@Flag", "DTTGetStream"));
                         parms3.Add(new SqlParameter("@InstituteId", selectedInstValue));
                         parms3.Add(new SqlParameter("@AcademicYear", selectedYearValue));
-                        parms3.Add(new SqlParameter("@Fdate", FormDate));
+                        parms3.Add(new SqlParameter("@Fdate", FromDate));
                         parms3.Add(new SqlParameter("@Tdate", ToDate));
                         DataSet ds3 = SqlHelper.ExecuteDataset(con, CommandType.StoredProcedure, "WelbeNia..MasterDailyTimeTable", parms3.ToArray());
                         DataTable dt3 = ds3.Tables[0];
@@ -442,7 +442,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
                         parms4.Add(new SqlParameter("@Flag", "DTTGetSemester"));
                         parms4.Add(new SqlParameter("@StreamID", selectedStreamValue));
                         parms4.Add(new SqlParameter("@AcademicYear", selectedYearValue));
-                        parms4.Add(new SqlParameter("@Fdate", FormDate));
+                        parms4.Add(new SqlParameter("@Fdate", FromDate));
                         parms4.Add(new SqlParameter("@Tdate", ToDate));
                         DataSet ds4 = SqlHelper.ExecuteDataset(con, CommandType.StoredProcedure, "WelbeNia..MasterDailyTimeTable", parms4.ToArray());
                         DataTable dt4 = ds4.Tables[0];
@@ -543,7 +543,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
                     // and stream strings may be empty and are still sent.
                     if (selectedSemValue.Length>0)
                     {
-                        SqlParameter[] parms5 = { new SqlParameter("@Flag", "DTTGetClass"), new SqlParameter("@AcademicYear", selectedYearValue), new SqlParameter("@StreamID", selectedStreamValue), new SqlParameter("@Fdate", FormDate), new SqlParameter("@Tdate", ToDate), new SqlParameter("@SemesterID", selectedSemValue) };
+                        SqlParameter[] parms5 = { new SqlParameter("@Flag", "DTTGetClass"), new SqlParameter("@AcademicYear", selectedYearValue), new SqlParameter("@StreamID", selectedStreamValue), new SqlParameter("@Fdate", FromDate), new SqlParameter("@Tdate", ToDate), new SqlParameter("@SemesterID", selectedSemValue) };
                         DataSet ds5 = SqlHelper.ExecuteDataset(con, CommandType.StoredProcedure, "WelbeNia..MasterDailyTimeTable", parms5);
                         DataTable dt5 = ds5.Tables[0];
                         DLstddlClass.DataSource = dt5;

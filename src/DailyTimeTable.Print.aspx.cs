@@ -515,7 +515,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
                     param[1] = new ReportParameter("AcademicYear", SelectedYears);
                     // The semester selection is sent under the name SemTypeID for this report.
                     param[2] = new ReportParameter("SemTypeID", SelectedSemesters);
-                    param[3] = new ReportParameter("FromDate", FormDate);
+                    param[3] = new ReportParameter("FromDate", FromDate);
                     param[4] = new ReportParameter("ToDate", ToDate);
                     // QueryID is fixed at "1", as on the master path.
                     param[5] = new ReportParameter("QueryID", "1");
@@ -528,7 +528,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
                 // This runs after the grouping branch because slots 6 and 7 are filled only here,
                 // once the dates are set.
                 Getdate();
-                param[6] = new ReportParameter("FromDate", FormDate);
+                param[6] = new ReportParameter("FromDate", FromDate);
                 param[7] = new ReportParameter("ToDate", ToDate);
                 // Slots 0 to 5 are filled only when ddlDTTReport matches one of the four groupings
                 // above.
