@@ -25,7 +25,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
 
             // Values other than "Master" and "Daily" fall through both branches, so the cleared
             // viewer stays empty.
-            if (hdnTTType.Value.ToString() == "Master")
+            if (hdnTTType.Value == "Master")
             {
                 // The checks run in screen order and stop at the first empty list, so the user
                 // sees one alert at a time. A list box's SelectedValue is empty only when no item
@@ -98,11 +98,11 @@ public partial class DailyTimeTable : System.Web.UI.Page
                 string SelectedYears = string.Join(",", ListYear.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
 
                 // With nothing selected, the join gives "", and Split returns a single empty
-                // entry, so zeroExists stays false.
-                string[] SelectedYearss = SelectedYears.Split(',');
-                bool zeroExists = SelectedYearss.Any(number => number.Trim() == "0");
+                // entry, so zeroYearExists stays false.
+                string[] Years = SelectedYears.Split(',');
+                bool zeroYearExists = Years.Any(number => number.Trim() == "0");
 
-                if (zeroExists)
+                if (zeroYearExists)
                 {
                     SelectedYears = string.Join(",", ListYear.Items.Cast<ListItem>().Select(i => i.Value));
                 }
@@ -114,9 +114,9 @@ public partial class DailyTimeTable : System.Web.UI.Page
                 }
                 string SelectedStream = string.Join(",", LstddlStream.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
                 string[] SelectedStreams = SelectedStream.Split(',');
-                bool zeroExists1 = SelectedStreams.Any(number => number.Trim() == "0");
+                bool zeroStreamExists = SelectedStreams.Any(number => number.Trim() == "0");
 
-                if (zeroExists1)
+                if (zeroStreamExists)
                 {
                     SelectedStream = string.Join(",", LstddlStream.Items.Cast<ListItem>().Select(i => i.Value));
                 }
@@ -156,27 +156,27 @@ public partial class DailyTimeTable : System.Web.UI.Page
                 }
                 SelectedSubjects = SelectedSubjects == "" ? "0" : SelectedSubjects;
 
-                string SelectedClasss = string.Join(",", LstddlClass.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
+                string SelectedClasses = string.Join(",", LstddlClass.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
 
-                string[] SelectedClasss1 = SelectedClasss.Split(',');
-                bool zeroExists2 = SelectedClasss1.Any(number => number.Trim() == "0");
+                string[] Classes = SelectedClasses.Split(',');
+                bool zeroClassExists = Classes.Any(number => number.Trim() == "0");
 
-                if (zeroExists2)
+                if (zeroClassExists)
                 {
-                    SelectedClasss = string.Join(",", LstddlClass.Items.Cast<ListItem>().Select(i => i.Value)).Trim();
+                    SelectedClasses = string.Join(",", LstddlClass.Items.Cast<ListItem>().Select(i => i.Value)).Trim();
                 }
-                if (SelectedClasss.StartsWith("0,"))
+                if (SelectedClasses.StartsWith("0,"))
                 {
-                    SelectedClasss = SelectedClasss.Substring(2).Trim();
+                    SelectedClasses = SelectedClasses.Substring(2).Trim();
                 }
                 // Employees are not defaulted to "0" on this path. An empty selection reaches the
                 // report as an empty string.
                 string SelectedEmps = string.Join(",", LstddlEmp.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
 
                 string[] EmpValues = SelectedEmps.Split(',');
-                bool zeroExists3 = EmpValues.Any(number => number.Trim() == "0");
+                bool zeroEmpExists = EmpValues.Any(number => number.Trim() == "0");
 
-                if (zeroExists3)
+                if (zeroEmpExists)
                 {
                     SelectedEmps = string.Join(",", LstddlEmp.Items.Cast<ListItem>().Select(i => i.Value));
                 }
@@ -187,10 +187,10 @@ public partial class DailyTimeTable : System.Web.UI.Page
                 // Areas may be unselected outside Location Wise. An empty result becomes "0".
                 string SelectedAreas = string.Join(",", LstArea.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
 
-                string[] SelectedAreass = SelectedAreas.Split(',');
-                bool zeroExists4 = SelectedAreass.Any(number => number.Trim() == "0");
+                string[] Areas = SelectedAreas.Split(',');
+                bool zeroAreaExists = Areas.Any(number => number.Trim() == "0");
 
-                if (zeroExists4)
+                if (zeroAreaExists)
                 {
                     SelectedAreas = string.Join(",", LstArea.Items.Cast<ListItem>().Select(i => i.Value));
                 }
@@ -220,7 +220,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
                     param[0] = new ReportParameter("AcademicYear", SelectedYears);
                     param[1] = new ReportParameter("StreamId", SelectedStream);
                     param[2] = new ReportParameter("SemesterId", SelectedSemesters);
-                    param[3] = new ReportParameter("ClassId", SelectedClasss);
+                    param[3] = new ReportParameter("ClassId", SelectedClasses);
                     param[4] = new ReportParameter("EmpCode", SelectedEmps);
                     param[5] = new ReportParameter("SubjectId", SelectedSubjects);
                 }
@@ -231,7 +231,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
                     param[0] = new ReportParameter("AcademicYear", SelectedYears);
                     param[1] = new ReportParameter("StreamId", SelectedStream);
                     param[2] = new ReportParameter("SemesterId", SelectedSemesters);
-                    param[3] = new ReportParameter("ClassId", SelectedClasss);
+                    param[3] = new ReportParameter("ClassId", SelectedClasses);
                     // Location Wise sends a fixed "0" employee code and puts AreaId in the sixth
                     // slot, where the other groupings send SubjectId.
                     param[4] = new ReportParameter("EmpCode", "0");
@@ -244,7 +244,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
                     param[0] = new ReportParameter("AcademicYear", SelectedYears);
                     param[1] = new ReportParameter("StreamId", SelectedStream);
                     param[2] = new ReportParameter("SemesterId", SelectedSemesters);
-                    param[3] = new ReportParameter("ClassId", SelectedClasss);
+                    param[3] = new ReportParameter("ClassId", SelectedClasses);
                     param[4] = new ReportParameter("EmpCode", SelectedEmps);
                     // Stream Wise ignores the subject selection and sends "0".
                     param[5] = new ReportParameter("SubjectId", "0");
@@ -256,7 +256,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
                     param[0] = new ReportParameter("AcademicYear", SelectedYears);
                     param[1] = new ReportParameter("StreamId", SelectedStream);
                     param[2] = new ReportParameter("SemesterId", SelectedSemesters);
-                    param[3] = new ReportParameter("ClassId", SelectedClasss);
+                    param[3] = new ReportParameter("ClassId", SelectedClasses);
                     param[4] = new ReportParameter("EmpCode", SelectedEmps);
                     param[5] = new ReportParameter("SubjectId", SelectedSubjects);
                 }
@@ -279,7 +279,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
                 ReportViewer1.ServerReport.SetParameters(param);
                 ReportViewer1.ServerReport.Refresh();
             }
-            else if (hdnTTType.Value.ToString() == "Daily")
+            else if (hdnTTType.Value == "Daily")
             {
                 // The daily path repeats the master checks against the D-prefixed controls, and it
                 // also stops at the first empty list.
@@ -348,10 +348,10 @@ public partial class DailyTimeTable : System.Web.UI.Page
                 // The same "0 means all" expansion and leading "0," removal as on the master path,
                 // applied to the daily lists.
                 string SelectedYears = string.Join(",", DLstYear.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
-                string[] SelectedYearss = SelectedYears.Split(',');
-                bool zeroExists = SelectedYearss.Any(number => number.Trim() == "0");
+                string[] Years = SelectedYears.Split(',');
+                bool zeroYearExists = Years.Any(number => number.Trim() == "0");
 
-                if (zeroExists)
+                if (zeroYearExists)
                 {
                     SelectedYears = string.Join(",", DLstYear.Items.Cast<ListItem>().Select(i => i.Value));
                 }
@@ -361,9 +361,9 @@ public partial class DailyTimeTable : System.Web.UI.Page
                 }
                 string SelectedStream = string.Join(",", DLstddlStream.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
                 string[] SelectedStreams = SelectedStream.Split(',');
-                bool zeroExists1 = SelectedStreams.Any(number => number.Trim() == "0");
+                bool zeroStreamExists = SelectedStreams.Any(number => number.Trim() == "0");
 
-                if (zeroExists1)
+                if (zeroStreamExists)
                 {
                     SelectedStream = string.Join(",", DLstddlStream.Items.Cast<ListItem>().Select(i => i.Value));
                 }
@@ -400,24 +400,24 @@ public partial class DailyTimeTable : System.Web.UI.Page
                 }
                 SelectedSubjects = SelectedSubjects == "" ? "0" : SelectedSubjects;
 
-                string SelectedClasss = string.Join(",", DLstddlClass.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
-                string[] SelectedClasss1 = SelectedClasss.Split(',');
-                bool zeroExists2 = SelectedClasss1.Any(number => number.Trim() == "0");
+                string SelectedClasses = string.Join(",", DLstddlClass.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
+                string[] Classes = SelectedClasses.Split(',');
+                bool zeroClassExists = Classes.Any(number => number.Trim() == "0");
 
-                if (zeroExists2)
+                if (zeroClassExists)
                 {
-                    SelectedClasss = string.Join(",", DLstddlClass.Items.Cast<ListItem>().Select(i => i.Value)).Trim();
+                    SelectedClasses = string.Join(",", DLstddlClass.Items.Cast<ListItem>().Select(i => i.Value)).Trim();
                 }
-                if (SelectedClasss.StartsWith("0,"))
+                if (SelectedClasses.StartsWith("0,"))
                 {
-                    SelectedClasss = SelectedClasss.Substring(2).Trim();
+                    SelectedClasses = SelectedClasses.Substring(2).Trim();
                 }
                 string SelectedEmps = string.Join(",", DLstddlEmp.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
 
                 string[] EmpValues = SelectedEmps.Split(',');
-                bool zeroExists3 = EmpValues.Any(number => number.Trim() == "0");
+                bool zeroEmpExists = EmpValues.Any(number => number.Trim() == "0");
 
-                if (zeroExists3)
+                if (zeroEmpExists)
                 {
                     SelectedEmps = string.Join(",", DLstddlEmp.Items.Cast<ListItem>().Select(i => i.Value));
                 }
@@ -430,10 +430,10 @@ public partial class DailyTimeTable : System.Web.UI.Page
                 SelectedEmps = SelectedEmps == "" ? "0" : SelectedEmps;
                 string SelectedAreas = string.Join(",", DLstddlArea.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
 
-                string[] SelectedAreass = SelectedAreas.Split(',');
-                bool zeroExists4 = SelectedAreass.Any(number => number.Trim() == "0");
+                string[] Areas = SelectedAreas.Split(',');
+                bool zeroAreaExists = Areas.Any(number => number.Trim() == "0");
 
-                if (zeroExists4)
+                if (zeroAreaExists)
                 {
                     SelectedAreas = string.Join(",", DLstddlArea.Items.Cast<ListItem>().Select(i => i.Value));
                 }
@@ -463,7 +463,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
                     param[2] = new ReportParameter("SubjectID", SelectedSubjects);
                     param[3] = new ReportParameter("StreamId", SelectedStream);
                     param[4] = new ReportParameter("SemesterId", SelectedSemesters);
-                    param[5] = new ReportParameter("ClassId", SelectedClasss);
+                    param[5] = new ReportParameter("ClassId", SelectedClasses);
                 }
                 else if (ddlDTTReport.SelectedValue == "Location Wise")
                 {
@@ -474,7 +474,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
                     param[2] = new ReportParameter("SubjectID", SelectedSubjects);
                     param[3] = new ReportParameter("StreamId", SelectedStream);
                     param[4] = new ReportParameter("SemesterId", SelectedSemesters);
-                    param[5] = new ReportParameter("ClassId", SelectedClasss);
+                    param[5] = new ReportParameter("ClassId", SelectedClasses);
                 }
                 else if (ddlDTTReport.SelectedValue == "Stream Wise")
                 {
@@ -485,7 +485,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
                     param[2] = new ReportParameter("SubjectID", SelectedSubjects);
                     param[3] = new ReportParameter("StreamId", SelectedStream);
                     param[4] = new ReportParameter("SemesterId", SelectedSemesters);
-                    param[5] = new ReportParameter("ClassId", SelectedClasss);
+                    param[5] = new ReportParameter("ClassId", SelectedClasses);
                 }
                 else if (ddlDTTReport.SelectedValue == "Subject Wise")
                 {
@@ -496,7 +496,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
                     param[2] = new ReportParameter("SubjectID", SelectedSubjects);
                     param[3] = new ReportParameter("StreamId", SelectedStream);
                     param[4] = new ReportParameter("SemesterId", SelectedSemesters);
-                    param[5] = new ReportParameter("ClassId", SelectedClasss);
+                    param[5] = new ReportParameter("ClassId", SelectedClasses);
                 }
                 else if (ddlDTTReport.SelectedValue == "My Time Table")
                 {
