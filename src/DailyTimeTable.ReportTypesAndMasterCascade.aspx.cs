@@ -20,7 +20,7 @@ public partial class DailyTimeTable : System.Web.UI.Page, System.Web.SessionStat
     {
         try
         {
-            if (ddlDTTReport.SelectedValue.ToString() == "Employee Wise")
+            if (ddlDTTReport.SelectedValue == "Employee Wise")
             {
                         DEmp.Visible = true;
                         DSub.Visible = false;
@@ -28,7 +28,7 @@ public partial class DailyTimeTable : System.Web.UI.Page, System.Web.SessionStat
 
                  DTTBindEmployee();
             }
-            else if (ddlDTTReport.SelectedValue.ToString() == "Location Wise")
+            else if (ddlDTTReport.SelectedValue == "Location Wise")
             {
                          DEmp.Visible = false;
                          DSub.Visible = false;
@@ -36,7 +36,7 @@ public partial class DailyTimeTable : System.Web.UI.Page, System.Web.SessionStat
 
                 DTTBindArea();
             }
-            else if (ddlDTTReport.SelectedValue.ToString() == "Stream Wise")
+            else if (ddlDTTReport.SelectedValue == "Stream Wise")
             {
                          // Stream Wise needs none of the extra panels; it relies on the cascading
                          // lists alone.
@@ -45,7 +45,7 @@ public partial class DailyTimeTable : System.Web.UI.Page, System.Web.SessionStat
                         DArea.Visible = false;
 
             }
-            else if (ddlDTTReport.SelectedValue.ToString() == "Subject Wise")
+            else if (ddlDTTReport.SelectedValue == "Subject Wise")
             {
                         // Subject Wise shows both the employee and subject panels, but no list is
                         // loaded here.
@@ -53,7 +53,7 @@ public partial class DailyTimeTable : System.Web.UI.Page, System.Web.SessionStat
                         DSub.Visible = true;
                         DArea.Visible = false;
             }
-            else if (ddlDTTReport.SelectedValue.ToString() == "My Time Table")
+            else if (ddlDTTReport.SelectedValue == "My Time Table")
             {
                         DEmp.Visible = false;
                         DSub.Visible = false;
@@ -73,14 +73,14 @@ public partial class DailyTimeTable : System.Web.UI.Page, System.Web.SessionStat
     }
 
     /// <summary>
-    /// Monthly counterpart of the daily report selector. It uses its own panels and binds the
+    /// Master counterpart of the daily report selector. It uses its own panels and binds the
     /// matching list when a type is picked.
     /// </summary>
     protected void ddlMTTReport_SelectedIndexChanged(object sender, EventArgs e)
     {
         try
         {
-            if (ddlMTTReport.SelectedValue.ToString() == "Employee Wise")
+            if (ddlMTTReport.SelectedValue == "Employee Wise")
             {
                 TTEmp.Visible = true;
                 TTsub.Visible = false;
@@ -88,7 +88,7 @@ public partial class DailyTimeTable : System.Web.UI.Page, System.Web.SessionStat
                 MTTBindEmployee();
 
             }
-            else if (ddlMTTReport.SelectedValue.ToString() == "Location Wise")
+            else if (ddlMTTReport.SelectedValue == "Location Wise")
             {
                 TTEmp.Visible = false;
                 TTsub.Visible = false;
@@ -96,21 +96,21 @@ public partial class DailyTimeTable : System.Web.UI.Page, System.Web.SessionStat
                 MTTBindArea();
 
             }
-            else if (ddlMTTReport.SelectedValue.ToString() == "Stream Wise")
+            else if (ddlMTTReport.SelectedValue == "Stream Wise")
             {
                 TTEmp.Visible = false;
                 TTsub.Visible = false;
                 TTarea.Visible = false;
                 
             }
-            else if (ddlMTTReport.SelectedValue.ToString() == "Subject Wise")
+            else if (ddlMTTReport.SelectedValue == "Subject Wise")
             {
                 TTEmp.Visible = true;
                 TTsub.Visible = true;
                 TTarea.Visible = false;
                 MTTBindSubject();
             }
-            else if (ddlMTTReport.SelectedValue.ToString() == "My Time Table")
+            else if (ddlMTTReport.SelectedValue == "My Time Table")
             {
                 TTEmp.Visible = true;
                 TTsub.Visible = true;
@@ -193,10 +193,10 @@ public partial class DailyTimeTable : System.Web.UI.Page, System.Web.SessionStat
                                                           .Where(i => i.Selected)
                                                           .Select(i => i.Value));
 
-                    String[] splitnumbers1 = AcadId.Split(',');
-                    bool Anynumbers1 = splitnumbers1.Any(number => number.Trim() == "0");
+                    String[] YearNumbers = AcadId.Split(',');
+                    bool containsYearZero = YearNumbers.Any(number => number.Trim() == "0");
 
-                    if (Anynumbers1 == true)
+                    if (containsYearZero == true)
                     {
                         // Joining every item puts "ALL" first, because it was inserted at index 0.
                         // For items 0, 5 and 7 this gives "0,5,7".
@@ -276,10 +276,10 @@ public partial class DailyTimeTable : System.Web.UI.Page, System.Web.SessionStat
                                                           .Where(i => i.Selected)
                                                           .Select(i => i.Value));
 
-                    String[] splitnumbers1 = UniId.Split(',');
-                    bool Anynumbers1 = splitnumbers1.Any(number => number.Trim() == "0");
+                    String[] UniNumbers = UniId.Split(',');
+                    bool containsUniZero = UniNumbers.Any(number => number.Trim() == "0");
 
-                    if (Anynumbers1 == true)
+                    if (containsUniZero == true)
                     {
                         UniId = string.Join(",", LstddlUni.Items.Cast<ListItem>()
                                                     .Select(i => i.Value));
@@ -295,10 +295,10 @@ public partial class DailyTimeTable : System.Web.UI.Page, System.Web.SessionStat
                                                           .Where(i => i.Selected)
                                                           .Select(i => i.Value));
 
-                    String[] split1 = AcademicId.Split(',');
-                    bool numbers1 = split1.Any(number => number.Trim() == "0");
+                    String[] YearNumbers = AcademicId.Split(',');
+                    bool containsYearZero = YearNumbers.Any(number => number.Trim() == "0");
 
-                    if (numbers1 == true)
+                    if (containsYearZero == true)
                     {
                         AcademicId = string.Join(",", ListYear.Items.Cast<ListItem>()
                                                     .Select(i => i.Value));
@@ -374,10 +374,10 @@ public partial class DailyTimeTable : System.Web.UI.Page, System.Web.SessionStat
                                                           .Where(i => i.Selected)
                                                           .Select(i => i.Value));
 
-                    String[] splitnumbers1 = InstId.Split(',');
-                    bool Anynumbers1 = splitnumbers1.Any(number => number.Trim() == "0");
+                    String[] InstNumbers = InstId.Split(',');
+                    bool containsInstZero = InstNumbers.Any(number => number.Trim() == "0");
 
-                    if (Anynumbers1 == true)
+                    if (containsInstZero == true)
                     {
                         InstId = string.Join(",", LstddlInst.Items.Cast<ListItem>()
                                                     .Select(i => i.Value));
@@ -391,10 +391,10 @@ public partial class DailyTimeTable : System.Web.UI.Page, System.Web.SessionStat
                                                           .Where(i => i.Selected)
                                                           .Select(i => i.Value));
 
-                    String[] splitnumbers2 = UniId.Split(',');
-                    bool Anynumbers2 = splitnumbers2.Any(number => number.Trim() == "0");
+                    String[] UniNumbers = UniId.Split(',');
+                    bool containsUniZero = UniNumbers.Any(number => number.Trim() == "0");
 
-                    if (Anynumbers2 == true)
+                    if (containsUniZero == true)
                     {
                         UniId = string.Join(",", LstddlUni.Items.Cast<ListItem>()
                                                     .Select(i => i.Value));
@@ -408,10 +408,10 @@ public partial class DailyTimeTable : System.Web.UI.Page, System.Web.SessionStat
                                                           .Where(i => i.Selected)
                                                           .Select(i => i.Value));
 
-                    String[] split1 = AcademicId.Split(',');
-                    bool numbers1 = split1.Any(number => number.Trim() == "0");
+                    String[] YearNumbers = AcademicId.Split(',');
+                    bool containsYearZero = YearNumbers.Any(number => number.Trim() == "0");
 
-                    if (numbers1 == true)
+                    if (containsYearZero == true)
                     {
                         AcademicId = string.Join(",", ListYear.Items.Cast<ListItem>()
                                                     .Select(i => i.Value));
@@ -487,10 +487,10 @@ public partial class DailyTimeTable : System.Web.UI.Page, System.Web.SessionStat
                                                           .Where(i => i.Selected)
                                                           .Select(i => i.Value));
 
-                    String[] splitnumbers1 = StreamId.Split(',');
-                    bool Anynumbers1 = splitnumbers1.Any(number => number.Trim() == "0");
+                    String[] StreamNumbers = StreamId.Split(',');
+                    bool containsStreamZero = StreamNumbers.Any(number => number.Trim() == "0");
 
-                    if (Anynumbers1 == true)
+                    if (containsStreamZero == true)
                     {
                         StreamId = string.Join(",", LstddlStream.Items.Cast<ListItem>()
                                                     .Select(i => i.Value));
@@ -503,10 +503,10 @@ public partial class DailyTimeTable : System.Web.UI.Page, System.Web.SessionStat
                                                           .Where(i => i.Selected)
                                                           .Select(i => i.Value));
 
-                    String[] split1 = AcademicId.Split(',');
-                    bool numbers1 = split1.Any(number => number.Trim() == "0");
+                    String[] YearNumbers = AcademicId.Split(',');
+                    bool containsYearZero = YearNumbers.Any(number => number.Trim() == "0");
 
-                    if (numbers1 == true)
+                    if (containsYearZero == true)
                     {
                         AcademicId = string.Join(",", ListYear.Items.Cast<ListItem>()
                                                     .Select(i => i.Value));
@@ -590,10 +590,10 @@ public partial class DailyTimeTable : System.Web.UI.Page, System.Web.SessionStat
                                                           .Where(i => i.Selected)
                                                           .Select(i => i.Value));
 
-                    String[] splitnumbers1 = SemId.Split(',');
-                    bool Anynumbers1 = splitnumbers1.Any(number => number.Trim() == "0");
+                    String[] SemNumbers = SemId.Split(',');
+                    bool containsSemZero = SemNumbers.Any(number => number.Trim() == "0");
 
-                    if (Anynumbers1 == true)
+                    if (containsSemZero == true)
                     {
                         SemId = string.Join(",", LstddlSem.Items.Cast<ListItem>()
                                                     .Select(i => i.Value));
@@ -612,10 +612,10 @@ public partial class DailyTimeTable : System.Web.UI.Page, System.Web.SessionStat
                                                              .Where(i => i.Selected)
                                                              .Select(i => i.Value));
 
-                        String[] split1 = AcademicId.Split(',');
-                        bool numbers1 = split1.Any(number => number.Trim() == "0");
+                        String[] YearNumbers = AcademicId.Split(',');
+                        bool containsYearZero = YearNumbers.Any(number => number.Trim() == "0");
 
-                        if (numbers1 == true)
+                        if (containsYearZero == true)
                         {
                             AcademicId = string.Join(",", ListYear.Items.Cast<ListItem>()
                                                         .Select(i => i.Value));
@@ -629,10 +629,10 @@ public partial class DailyTimeTable : System.Web.UI.Page, System.Web.SessionStat
                                                    .Where(i => i.Selected)
                                                    .Select(i => i.Value));
 
-                        String[] split2 = StreamId.Split(',');
-                        bool numbers2 = split2.Any(number => number.Trim() == "0");
+                        String[] StreamNumbers = StreamId.Split(',');
+                        bool containsStreamZero = StreamNumbers.Any(number => number.Trim() == "0");
 
-                        if (numbers2 == true)
+                        if (containsStreamZero == true)
                         {
                             StreamId = string.Join(",", LstddlStream.Items.Cast<ListItem>()
                                                         .Select(i => i.Value));
