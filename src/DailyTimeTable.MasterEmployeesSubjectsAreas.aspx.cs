@@ -9,7 +9,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Data.SqlClient;
 using MyClassLibrary;
-using System.Web.UI.WebControls;
 
 public partial class DailyTimeTable : System.Web.UI.Page
 {
@@ -21,7 +20,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
             // The employee list is fixed to the signed-in user only when the report type's
             // selected value is exactly "My Time Table". Any other value takes the filtered lookup
             // below.
-            if (ddlMTTReport.SelectedValue.ToString() == "My Time Table")
+            if (ddlMTTReport.SelectedValue == "My Time Table")
             {
 
 
@@ -58,11 +57,11 @@ public partial class DailyTimeTable : System.Web.UI.Page
                     string selectedClass = string.Join(",",
                    LstddlClass.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
 
-                    string[] numbers = selectedClass.Split(',');
+                    string[] classnumbers = selectedClass.Split(',');
                     // A selected "0" is the "ALL" item. Picking it anywhere in the selection
                     // replaces the whole selection with every item in the list.
-                    bool containsId = numbers.Any(number => number.Trim() == "0");
-                    if (containsId)
+                    bool containsClassZero = classnumbers.Any(number => number.Trim() == "0");
+                    if (containsClassZero)
                     {
                         // This expands to every value, including "ALL" itself. For items ALL(0),
                         // 5, 7 and 9 the result is "0,5,7,9".
@@ -89,8 +88,8 @@ public partial class DailyTimeTable : System.Web.UI.Page
                   ListYear.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
 
                         string[] yearnumbers = selectedYear.Split(',');
-                        bool containsyId = yearnumbers.Any(number => number.Trim() == "0");
-                        if (containsyId)
+                        bool containsYearZero = yearnumbers.Any(number => number.Trim() == "0");
+                        if (containsYearZero)
                         {
                             selectedYear = string.Join(",",
                                    ListYear.Items.Cast<ListItem>().Select(i => i.Value));
@@ -105,8 +104,8 @@ public partial class DailyTimeTable : System.Web.UI.Page
                       LstddlStream.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
 
                         string[] streamnumbers = selectedStream.Split(',');
-                        bool containsId2 = streamnumbers.Any(number => number.Trim() == "0");
-                        if (containsId2)
+                        bool containsStreamZero = streamnumbers.Any(number => number.Trim() == "0");
+                        if (containsStreamZero)
                         {
                             selectedStream = string.Join(",",
                                    LstddlStream.Items.Cast<ListItem>().Select(i => i.Value));
@@ -121,8 +120,8 @@ public partial class DailyTimeTable : System.Web.UI.Page
                 LstddlSem.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
 
                         string[] semnumbers = selectedSemId.Split(',');
-                        bool containsId3 = semnumbers.Any(number => number.Trim() == "0");
-                        if (containsId3)
+                        bool containsSemZero = semnumbers.Any(number => number.Trim() == "0");
+                        if (containsSemZero)
                         {
                             selectedSemId = string.Join(",",
                                    LstddlSem.Items.Cast<ListItem>().Select(i => i.Value));
@@ -163,7 +162,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
                             // "ALL" is added only when rows came back, which guarantees at least
                             // one real value follows the leading "0". An empty result leaves no
                             // "ALL" to expand.
-                            LstddlEmp.Items.Insert(0, new System.Web.UI.WebControls.ListItem("ALL", "0"));
+                            LstddlEmp.Items.Insert(0, new ListItem("ALL", "0"));
                             LstddlEmp.Enabled = true;
                         }
                         else
@@ -186,7 +185,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
                     // surrounding quotes, so it drops into alert(...) as one string literal. The
                     // key "script" is fixed, so only the first alert registered with that key in a
                     // request is emitted.
-                    ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "script", "alert(" + HttpUtility.JavaScriptStringEncode(ex.Message, true) + " );", true);
+                    ScriptManager.RegisterStartupScript(this, this.GetType(), "script", "alert(" + HttpUtility.JavaScriptStringEncode(ex.Message, true) + " );", true);
                 }
 
             }
@@ -206,7 +205,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-            ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "script", "alert(" + HttpUtility.JavaScriptStringEncode(ex.Message, true) + " );", true);
+            ScriptManager.RegisterStartupScript(this, this.GetType(), "script", "alert(" + HttpUtility.JavaScriptStringEncode(ex.Message, true) + " );", true);
         }
     }
 
@@ -225,9 +224,9 @@ public partial class DailyTimeTable : System.Web.UI.Page
                     string selectedClass = string.Join(",",
                                           LstddlClass.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
 
-                    string[] numbers = selectedClass.Split(',');
-                    bool containsId = numbers.Any(number => number.Trim() == "0");
-                    if (containsId)
+                    string[] classnumbers = selectedClass.Split(',');
+                    bool containsClassZero = classnumbers.Any(number => number.Trim() == "0");
+                    if (containsClassZero)
                     {
                         selectedClass = string.Join(",",
                                LstddlClass.Items.Cast<ListItem>().Select(i => i.Value));
@@ -245,8 +244,8 @@ public partial class DailyTimeTable : System.Web.UI.Page
            LstddlEmp.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
 
                     string[] empnumbers = selectedEmp.Split(',');
-                    bool containsId1 = empnumbers.Any(number => number.Trim() == "0");
-                    if (containsId1)
+                    bool containsEmpZero = empnumbers.Any(number => number.Trim() == "0");
+                    if (containsEmpZero)
                     {
                         selectedEmp = string.Join(",",
                                LstddlEmp.Items.Cast<ListItem>().Select(i => i.Value));
@@ -267,8 +266,8 @@ public partial class DailyTimeTable : System.Web.UI.Page
                                              ListYear.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
 
                         string[] yearnumbers = selectedYear.Split(',');
-                        bool containsyId = yearnumbers.Any(number => number.Trim() == "0");
-                        if (containsyId)
+                        bool containsYearZero = yearnumbers.Any(number => number.Trim() == "0");
+                        if (containsYearZero)
                         {
                             selectedYear = string.Join(",",
                                    ListYear.Items.Cast<ListItem>().Select(i => i.Value));
@@ -283,8 +282,8 @@ public partial class DailyTimeTable : System.Web.UI.Page
                       LstddlStream.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
 
                         string[] streamnumbers = selectedStream.Split(',');
-                        bool containsId2 = streamnumbers.Any(number => number.Trim() == "0");
-                        if (containsId2)
+                        bool containsStreamZero = streamnumbers.Any(number => number.Trim() == "0");
+                        if (containsStreamZero)
                         {
                             selectedStream = string.Join(",",
                                    LstddlStream.Items.Cast<ListItem>().Select(i => i.Value));
@@ -299,8 +298,8 @@ public partial class DailyTimeTable : System.Web.UI.Page
                 LstddlSem.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
 
                         string[] semnumbers = selectedSemId.Split(',');
-                        bool containsId3 = semnumbers.Any(number => number.Trim() == "0");
-                        if (containsId3)
+                        bool containsSemZero = semnumbers.Any(number => number.Trim() == "0");
+                        if (containsSemZero)
                         {
                             selectedSemId = string.Join(",",
                                    LstddlSem.Items.Cast<ListItem>().Select(i => i.Value));
@@ -335,7 +334,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
                         {
                             // "ALL" on the subject list carries the value "0", which
                             // MTTgetSelectedSubject expands into every subject id.
-                            Lstddlsub.Items.Insert(0, new System.Web.UI.WebControls.ListItem("ALL", "0"));
+                            Lstddlsub.Items.Insert(0, new ListItem("ALL", "0"));
                             Lstddlsub.Enabled = true;
                         }
                         else
@@ -352,7 +351,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
                 }
                 catch (Exception ex)
                 {
-                    ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "script", "alert(" + HttpUtility.JavaScriptStringEncode(ex.Message, true) + " );", true);
+                    ScriptManager.RegisterStartupScript(this, this.GetType(), "script", "alert(" + HttpUtility.JavaScriptStringEncode(ex.Message, true) + " );", true);
                 }
             }
             else
@@ -364,7 +363,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-            ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "script", "alert(" + HttpUtility.JavaScriptStringEncode(ex.Message, true) + " );", true);
+            ScriptManager.RegisterStartupScript(this, this.GetType(), "script", "alert(" + HttpUtility.JavaScriptStringEncode(ex.Message, true) + " );", true);
         }
     }
 
@@ -385,9 +384,9 @@ public partial class DailyTimeTable : System.Web.UI.Page
                     string selectedclass = string.Join(",",
                                         LstddlClass.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
 
-                    string[] numbers = selectedclass.Split(',');
-                    bool containsId = numbers.Any(number => number.Trim() == "0");
-                    if (containsId)
+                    string[] classnumbers = selectedclass.Split(',');
+                    bool containsClassZero = classnumbers.Any(number => number.Trim() == "0");
+                    if (containsClassZero)
                     {
                         selectedclass = string.Join(",",
                                LstddlClass.Items.Cast<ListItem>().Select(i => i.Value));
@@ -405,8 +404,8 @@ public partial class DailyTimeTable : System.Web.UI.Page
                                            ListYear.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
 
                         string[] yearnumbers = selectedYear.Split(',');
-                        bool containsyId = yearnumbers.Any(number => number.Trim() == "0");
-                        if (containsyId)
+                        bool containsYearZero = yearnumbers.Any(number => number.Trim() == "0");
+                        if (containsYearZero)
                         {
                             selectedYear = string.Join(",",
                                    ListYear.Items.Cast<ListItem>().Select(i => i.Value));
@@ -421,8 +420,8 @@ public partial class DailyTimeTable : System.Web.UI.Page
                       LstddlStream.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
 
                         string[] streamnumbers = selectedStream.Split(',');
-                        bool containsId2 = streamnumbers.Any(number => number.Trim() == "0");
-                        if (containsId2)
+                        bool containsStreamZero = streamnumbers.Any(number => number.Trim() == "0");
+                        if (containsStreamZero)
                         {
                             selectedStream = string.Join(",",
                                    LstddlStream.Items.Cast<ListItem>().Select(i => i.Value));
@@ -437,8 +436,8 @@ public partial class DailyTimeTable : System.Web.UI.Page
                 LstddlSem.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
 
                         string[] semnumbers = selectedSemId.Split(',');
-                        bool containsId3 = semnumbers.Any(number => number.Trim() == "0");
-                        if (containsId3)
+                        bool containsSemZero = semnumbers.Any(number => number.Trim() == "0");
+                        if (containsSemZero)
                         {
                             selectedSemId = string.Join(",",
                                    LstddlSem.Items.Cast<ListItem>().Select(i => i.Value));
@@ -469,7 +468,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
                         {
                             // "ALL" is inserted only when areas exist, so MTTgetSelectedArea can
                             // strip a leading "0," from the expansion.
-                            LstArea.Items.Insert(0, new System.Web.UI.WebControls.ListItem("ALL", "0"));
+                            LstArea.Items.Insert(0, new ListItem("ALL", "0"));
                             LstArea.Enabled = true;
                         }
                         else
@@ -485,7 +484,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
                 }
                 catch (Exception ex)
                 {
-                    ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "script", "alert(" + HttpUtility.JavaScriptStringEncode(ex.Message, true) + " );", true);
+                    ScriptManager.RegisterStartupScript(this, this.GetType(), "script", "alert(" + HttpUtility.JavaScriptStringEncode(ex.Message, true) + " );", true);
                 }
             }
             else
@@ -500,7 +499,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-            ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "script", "alert(" + HttpUtility.JavaScriptStringEncode(ex.Message, true) + " );", true);
+            ScriptManager.RegisterStartupScript(this, this.GetType(), "script", "alert(" + HttpUtility.JavaScriptStringEncode(ex.Message, true) + " );", true);
         }
 
     }
@@ -584,7 +583,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
 
         catch (Exception ex)
         {
-            ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "script", "alert(" + HttpUtility.JavaScriptStringEncode(ex.Message, true) + " );", true);
+            ScriptManager.RegisterStartupScript(this, this.GetType(), "script", "alert(" + HttpUtility.JavaScriptStringEncode(ex.Message, true) + " );", true);
         }
 
         // If an exception is caught, the value returned is whatever had been built up to that
@@ -618,7 +617,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
 
         catch (Exception ex)
         {
-            ScriptManager.RegisterStartupScript((Page)this, this.GetType(), "script", "alert(" + HttpUtility.JavaScriptStringEncode(ex.Message, true) + " );", true);
+            ScriptManager.RegisterStartupScript(this, this.GetType(), "script", "alert(" + HttpUtility.JavaScriptStringEncode(ex.Message, true) + " );", true);
         }
 
         return selected;
