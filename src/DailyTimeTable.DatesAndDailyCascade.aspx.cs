@@ -5,17 +5,8 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Data;
-
-
-
-using System.Data.OleDb;
-
-
-
 using MyClassLibrary;
-
 using System.Data.SqlClient;
-
 
 public partial class DailyTimeTable : System.Web.UI.Page
 {
@@ -45,9 +36,9 @@ public partial class DailyTimeTable : System.Web.UI.Page
 
             string ToonlyDate = ToDate.Split(' ')[0];
 
-            DateTime Todate = string.IsNullOrEmpty(txtDtodate.Text) ? DateTime.MinValue : DateTime.ParseExact(ToonlyDate, "dd-MM-yyyy", System.Globalization.CultureInfo.InvariantCulture);
+            DateTime toDate = string.IsNullOrEmpty(txtDtodate.Text) ? DateTime.MinValue : DateTime.ParseExact(ToonlyDate, "dd-MM-yyyy", System.Globalization.CultureInfo.InvariantCulture);
 
-            ToDate = string.IsNullOrEmpty(txtDtodate.Text) ? "1900-01-01" : Todate.ToString("yyyy-MM-dd");
+            ToDate = string.IsNullOrEmpty(txtDtodate.Text) ? "1900-01-01" : toDate.ToString("yyyy-MM-dd");
         }
         catch (Exception Ex)
         {
@@ -120,17 +111,16 @@ public partial class DailyTimeTable : System.Web.UI.Page
         {
             // "@Flag" picks which query the shared stored procedure runs. Each binder below sends
             // a different flag with its own parameters.
-            SqlParameter[] parms2 = { new SqlParameter("@Flag", "DTTGetAcademicYear") };
-            DataSet ds3 = SqlHelper.ExecuteDataset(con, CommandType.StoredProcedure, "WelbeNia..MasterDailyTimeTable", parms2);
-            DataTable dt3 = ds3.Tables[0];
-            DLstYear.DataSource = dt3;
+            SqlParameter[] parms = { new SqlParameter("@Flag", "DTTGetAcademicYear") };
+            DataTable dtYear = SqlHelper.ExecuteDataset(con, CommandType.StoredProcedure, "WelbeNia..MasterDailyTimeTable", parms).Tables[0];
+            DLstYear.DataSource = dtYear;
             DLstYear.DataTextField = "AcademicYearPrint";
             DLstYear.DataValueField = "AcademicYear";
             DLstYear.DataBind();
             // "ALL" is added only when rows came back. An empty result leaves the list cleared and
             // disabled, and the next binder then sees no SelectedValue and clears its own list in
             // turn.
-            if (dt3.Rows.Count > 0)
+            if (dtYear.Rows.Count > 0)
             {
                 DLstYear.Items.Insert(0, new ListItem("ALL", "0"));
                 DLstYear.Enabled = true;
@@ -157,17 +147,16 @@ public partial class DailyTimeTable : System.Web.UI.Page
             // selected. An empty year list therefore empties the university list too.
             if (DLstYear.SelectedValue != null && !string.IsNullOrEmpty(DLstYear.SelectedValue))
             {
-                SqlParameter[] parms2 = { new SqlParameter("@Flag", "DTTGetUinversity"), new SqlParameter("@Fdate", FromDate), new SqlParameter("@Tdate", ToDate) };
-                DataSet ds3 = SqlHelper.ExecuteDataset(con, CommandType.StoredProcedure, "WelbeNia..MasterDailyTimeTable", parms2);
-                DataTable dt3 = ds3.Tables[0];
-                DLstddlUni.DataSource = dt3;
+                SqlParameter[] parms = { new SqlParameter("@Flag", "DTTGetUinversity"), new SqlParameter("@Fdate", FromDate), new SqlParameter("@Tdate", ToDate) };
+                DataTable dtUni = SqlHelper.ExecuteDataset(con, CommandType.StoredProcedure, "WelbeNia..MasterDailyTimeTable", parms).Tables[0];
+                DLstddlUni.DataSource = dtUni;
                 DLstddlUni.DataTextField = "University";
                 DLstddlUni.DataValueField = "UniversityId";
                 DLstddlUni.DataBind();
                 // A new Guid key keeps this script from being dropped as a duplicate when several
                 // lists in the cascade register their own open call in the same request.
                 ScriptManager.RegisterStartupScript(this.Page, this.GetType(), Guid.NewGuid().ToString(), "$('#ctl00_ContentPlaceHolder1_DLstYear').trigger('chosen:open');", true);
-                if (dt3.Rows.Count > 0)
+                if (dtUni.Rows.Count > 0)
                 {
                     DLstddlUni.Items.Insert(0, new ListItem("ALL", "0"));
                     DLstddlUni.Enabled = true;
@@ -236,19 +225,18 @@ public partial class DailyTimeTable : System.Web.UI.Page
                         if (!string.IsNullOrEmpty(selectedValue))
                         {
                             Getdate();                           
-                            List<SqlParameter> parms2 = new List<SqlParameter>();
-                            parms2.Add(new SqlParameter("@Flag", "DTTGetInstitute"));
-                            parms2.Add(new SqlParameter("@UniversityId", selectedValue));
-                            parms2.Add(new SqlParameter("@Fdate", FromDate));
-                            parms2.Add(new SqlParameter("@Tdate", ToDate));
-                            DataSet ds3 = SqlHelper.ExecuteDataset(con, CommandType.StoredProcedure, "WelbeNia..MasterDailyTimeTable", parms2.ToArray());
-                            DataTable dt3 = ds3.Tables[0];
-                            DLstddlInst.DataSource = dt3;
+                            List<SqlParameter> parms = new List<SqlParameter>();
+                            parms.Add(new SqlParameter("@Flag", "DTTGetInstitute"));
+                            parms.Add(new SqlParameter("@UniversityId", selectedValue));
+                            parms.Add(new SqlParameter("@Fdate", FromDate));
+                            parms.Add(new SqlParameter("@Tdate", ToDate));
+                            DataTable dtInst = SqlHelper.ExecuteDataset(con, CommandType.StoredProcedure, "WelbeNia..MasterDailyTimeTable", parms.ToArray()).Tables[0];
+                            DLstddlInst.DataSource = dtInst;
                             DLstddlInst.DataTextField = "InstAlias";
                             DLstddlInst.DataValueField = "InstituteId";
                             DLstddlInst.DataBind();
                             ScriptManager.RegisterStartupScript(this.Page, this.GetType(), Guid.NewGuid().ToString(), "$('#ctl00_ContentPlaceHolder1_DLstddlUni').trigger('chosen:open');", true);
-                            if (dt3.Rows.Count > 0)
+                            if (dtInst.Rows.Count > 0)
                             {
                                 DLstddlInst.Items.Insert(0, new ListItem("ALL", "0"));
                                 DLstddlInst.Enabled = true;
@@ -343,20 +331,19 @@ public partial class DailyTimeTable : System.Web.UI.Page
                     if (selectedInstValue.Length>0)
                     {
                         Getdate();
-                        List<SqlParameter> parms3 = new List<SqlParameter>();
-                        parms3.Add(new SqlParameter("@Flag", "DTTGetStream"));
-                        parms3.Add(new SqlParameter("@InstituteId", selectedInstValue));
-                        parms3.Add(new SqlParameter("@AcademicYear", selectedYearValue));
-                        parms3.Add(new SqlParameter("@Fdate", FromDate));
-                        parms3.Add(new SqlParameter("@Tdate", ToDate));
-                        DataSet ds3 = SqlHelper.ExecuteDataset(con, CommandType.StoredProcedure, "WelbeNia..MasterDailyTimeTable", parms3.ToArray());
-                        DataTable dt3 = ds3.Tables[0];
-                        DLstddlStream.DataSource = dt3;
+                        List<SqlParameter> parms = new List<SqlParameter>();
+                        parms.Add(new SqlParameter("@Flag", "DTTGetStream"));
+                        parms.Add(new SqlParameter("@InstituteId", selectedInstValue));
+                        parms.Add(new SqlParameter("@AcademicYear", selectedYearValue));
+                        parms.Add(new SqlParameter("@Fdate", FromDate));
+                        parms.Add(new SqlParameter("@Tdate", ToDate));
+                        DataTable dtStream = SqlHelper.ExecuteDataset(con, CommandType.StoredProcedure, "WelbeNia..MasterDailyTimeTable", parms.ToArray()).Tables[0];
+                        DLstddlStream.DataSource = dtStream;
                         DLstddlStream.DataTextField = "StreamShortName";
                         DLstddlStream.DataValueField = "StreamID";
                         DLstddlStream.DataBind();
                         ScriptManager.RegisterStartupScript(this.Page, this.GetType(), Guid.NewGuid().ToString(), "$('#ctl00_ContentPlaceHolder1_DLstddlInst').trigger('chosen:open');", true);
-                        if (dt3.Rows.Count > 0)
+                        if (dtStream.Rows.Count > 0)
                         {
                             DLstddlStream.Items.Insert(0, new ListItem("ALL", "0"));
                             DLstddlStream.Enabled = true;
@@ -438,20 +425,19 @@ public partial class DailyTimeTable : System.Web.UI.Page
                     // clears the class list.
                     if (selectedStreamValue.Length>0)
                     {
-                        List<SqlParameter> parms4 = new List<SqlParameter>();
-                        parms4.Add(new SqlParameter("@Flag", "DTTGetSemester"));
-                        parms4.Add(new SqlParameter("@StreamID", selectedStreamValue));
-                        parms4.Add(new SqlParameter("@AcademicYear", selectedYearValue));
-                        parms4.Add(new SqlParameter("@Fdate", FromDate));
-                        parms4.Add(new SqlParameter("@Tdate", ToDate));
-                        DataSet ds4 = SqlHelper.ExecuteDataset(con, CommandType.StoredProcedure, "WelbeNia..MasterDailyTimeTable", parms4.ToArray());
-                        DataTable dt4 = ds4.Tables[0];
-                        DLstddlSem.DataSource = dt4;
+                        List<SqlParameter> parms = new List<SqlParameter>();
+                        parms.Add(new SqlParameter("@Flag", "DTTGetSemester"));
+                        parms.Add(new SqlParameter("@StreamID", selectedStreamValue));
+                        parms.Add(new SqlParameter("@AcademicYear", selectedYearValue));
+                        parms.Add(new SqlParameter("@Fdate", FromDate));
+                        parms.Add(new SqlParameter("@Tdate", ToDate));
+                        DataTable dtSem = SqlHelper.ExecuteDataset(con, CommandType.StoredProcedure, "WelbeNia..MasterDailyTimeTable", parms.ToArray()).Tables[0];
+                        DLstddlSem.DataSource = dtSem;
                         DLstddlSem.DataTextField = "SemesterName";
                         DLstddlSem.DataValueField = "SemesterID";
                         DLstddlSem.DataBind();
                         ScriptManager.RegisterStartupScript(this.Page, this.GetType(), Guid.NewGuid().ToString(), "$('#ctl00_ContentPlaceHolder1_DLstddlStream').trigger('chosen:open');", true);
-                        if (dt4.Rows.Count > 0)
+                        if (dtSem.Rows.Count > 0)
                         {
                             DLstddlSem.Items.Insert(0, new ListItem("ALL", "0"));
                             DLstddlSem.Enabled = true;
@@ -543,15 +529,14 @@ public partial class DailyTimeTable : System.Web.UI.Page
                     // and stream strings may be empty and are still sent.
                     if (selectedSemValue.Length>0)
                     {
-                        SqlParameter[] parms5 = { new SqlParameter("@Flag", "DTTGetClass"), new SqlParameter("@AcademicYear", selectedYearValue), new SqlParameter("@StreamID", selectedStreamValue), new SqlParameter("@Fdate", FromDate), new SqlParameter("@Tdate", ToDate), new SqlParameter("@SemesterID", selectedSemValue) };
-                        DataSet ds5 = SqlHelper.ExecuteDataset(con, CommandType.StoredProcedure, "WelbeNia..MasterDailyTimeTable", parms5);
-                        DataTable dt5 = ds5.Tables[0];
-                        DLstddlClass.DataSource = dt5;
+                        SqlParameter[] parms = { new SqlParameter("@Flag", "DTTGetClass"), new SqlParameter("@AcademicYear", selectedYearValue), new SqlParameter("@StreamID", selectedStreamValue), new SqlParameter("@Fdate", FromDate), new SqlParameter("@Tdate", ToDate), new SqlParameter("@SemesterID", selectedSemValue) };
+                        DataTable dtClass = SqlHelper.ExecuteDataset(con, CommandType.StoredProcedure, "WelbeNia..MasterDailyTimeTable", parms).Tables[0];
+                        DLstddlClass.DataSource = dtClass;
                         DLstddlClass.DataTextField = "ClassName";
                         DLstddlClass.DataValueField = "ClassID";
                         DLstddlClass.DataBind();
                         ScriptManager.RegisterStartupScript(this.Page, this.GetType(), Guid.NewGuid().ToString(), "$('#ctl00_ContentPlaceHolder1_DLstddlSem').trigger('chosen:open');", true);
-                        if (dt5.Rows.Count > 0)
+                        if (dtClass.Rows.Count > 0)
                         {
                             DLstddlClass.Items.Insert(0, new ListItem("ALL", "0"));
                             DLstddlClass.Enabled = true;
