@@ -38,15 +38,13 @@ public partial class DailyTimeTable : System.Web.UI.Page
                     // one empty element. No "0" is found, so an empty list is passed on as
                     // @AcademicYear.
                     selected = string.Join(",", DLstYear.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
-                    string[] eDateType = selected.Split(',');
+                    string[] yearNumbers = selected.Split(',');
                     // Picking "ALL" together with specific items still counts as "ALL". Any "0" in
                     // the selection replaces the whole selection with every item in the list.
-                    bool containsZero = eDateType.Any(number => number.Trim() == "0");
-                    if (containsZero)
+                    bool yearcontainsZero = yearNumbers.Any(number => number.Trim() == "0");
+                    if (yearcontainsZero)
                     {
-                        // The ToString call adds nothing, because string.Join already returns a
-                        // string.
-                        selected = string.Join(",", DLstYear.Items.Cast<ListItem>().Select(i => i.Value)).ToString();
+                        selected = string.Join(",", DLstYear.Items.Cast<ListItem>().Select(i => i.Value));
                     }
                     // Expanding "ALL" joins every item value, and the "ALL" item (value "0") sits
                     // at index 0, so the list starts with "0,". This strips it so the procedure
@@ -57,11 +55,10 @@ public partial class DailyTimeTable : System.Web.UI.Page
                         selected = selected.Substring(2);
                     }
 
-                    string streamselected = "";
-                    streamselected = string.Join(",", DLstddlStream.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
-                    string[] sDateType1 = streamselected.Split(',');
-                    bool containsZero1 = sDateType1.Any(number => number.Trim() == "0");
-                    if (containsZero1)
+                    string streamselected = string.Join(",", DLstddlStream.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
+                    string[] streamNumbers = streamselected.Split(',');
+                    bool streamcontainsZero = streamNumbers.Any(number => number.Trim() == "0");
+                    if (streamcontainsZero)
                     {
                         streamselected = string.Join(",", DLstddlStream.Items.Cast<ListItem>().Select(i => i.Value));
                     }
@@ -71,10 +68,9 @@ public partial class DailyTimeTable : System.Web.UI.Page
                         streamselected = streamselected.Substring(2);
                     }
 
-                    string classselectedValue = "";
-                    classselectedValue = string.Join(",", DLstddlClass.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
-                    string[] claDateType = classselectedValue.Split(',');
-                    bool classcontainsZero = claDateType.Any(number => number.Trim() == "0");
+                    string classselectedValue = string.Join(",", DLstddlClass.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
+                    string[] classNumbers = classselectedValue.Split(',');
+                    bool classcontainsZero = classNumbers.Any(number => number.Trim() == "0");
                     if (classcontainsZero)
                     {
 
@@ -123,7 +119,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
                             // the list and disables it, so the next list down sees no selection.
                             if (dtEmployee.Rows.Count > 0)
                             {
-                                DLstddlEmp.Items.Insert(0, (new ListItem("ALL", "0")));
+                                DLstddlEmp.Items.Insert(0, new ListItem("ALL", "0"));
                                 DLstddlEmp.Enabled = true;
                             }
                             else
@@ -191,22 +187,21 @@ public partial class DailyTimeTable : System.Web.UI.Page
                 {
                     Getdate();
                     selected = string.Join(",", DLstYear.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
-                    string[] eDateType = selected.Split(',');
-                    bool containsZero = eDateType.Any(number => number.Trim() == "0");
-                    if (containsZero)
+                    string[] yearNumbers = selected.Split(',');
+                    bool yearcontainsZero = yearNumbers.Any(number => number.Trim() == "0");
+                    if (yearcontainsZero)
                     {
-                        selected = string.Join(",", DLstYear.Items.Cast<ListItem>().Select(i => i.Value)).ToString();
+                        selected = string.Join(",", DLstYear.Items.Cast<ListItem>().Select(i => i.Value));
                     }
                     if (selected.StartsWith("0,"))
                     {
                         selected = selected.Substring(2);
                     }
 
-                    string streamselected = "";
-                    streamselected = string.Join(",", DLstddlStream.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
-                    string[] sDateType1 = streamselected.Split(',');
-                    bool containsZero1 = sDateType1.Any(number => number.Trim() == "0");
-                    if (containsZero1)
+                    string streamselected = string.Join(",", DLstddlStream.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
+                    string[] streamNumbers = streamselected.Split(',');
+                    bool streamcontainsZero = streamNumbers.Any(number => number.Trim() == "0");
+                    if (streamcontainsZero)
                     {
                         streamselected = string.Join(",", DLstddlStream.Items.Cast<ListItem>().Select(i => i.Value));
                     }
@@ -215,10 +210,9 @@ public partial class DailyTimeTable : System.Web.UI.Page
                     {
                         streamselected = streamselected.Substring(2);
                     }
-                    string classselectedValue = "";
-                    classselectedValue = string.Join(",", DLstddlClass.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
-                    string[] claDateType = classselectedValue.Split(',');
-                    bool classcontainsZero = claDateType.Any(number => number.Trim() == "0");
+                    string classselectedValue = string.Join(",", DLstddlClass.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
+                    string[] classNumbers = classselectedValue.Split(',');
+                    bool classcontainsZero = classNumbers.Any(number => number.Trim() == "0");
                     if (classcontainsZero)
                     {
                         classselectedValue = string.Join(",", DLstddlClass.Items.Cast<ListItem>().Select(i => i.Value));
@@ -232,10 +226,9 @@ public partial class DailyTimeTable : System.Web.UI.Page
                     {
                         classselectedValue = classselectedValue.Substring(2);
                     }
-                    string empselectedValue = "";
-                    empselectedValue = string.Join(",", DLstddlEmp.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
-                    string[] empDateType = empselectedValue.Split(',');
-                    bool empcontainsZero = empDateType.Any(number => number.Trim() == "0");
+                    string empselectedValue = string.Join(",", DLstddlEmp.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
+                    string[] empNumbers = empselectedValue.Split(',');
+                    bool empcontainsZero = empNumbers.Any(number => number.Trim() == "0");
                     if (empcontainsZero)
                     {
                         empselectedValue = string.Join(",", DLstddlEmp.Items.Cast<ListItem>().Select(i => i.Value));
@@ -274,7 +267,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
                         ScriptManager.RegisterStartupScript(this.Page, this.GetType(), Guid.NewGuid().ToString(), "$('#ctl00_ContentPlaceHolder1_DLstddlEmp').trigger('chosen:open');", true);
                         if (dtSubject.Rows.Count > 0)
                         {
-                            DLstddlsub.Items.Insert(0, (new ListItem("ALL", "0")));
+                            DLstddlsub.Items.Insert(0, new ListItem("ALL", "0"));
                             DLstddlsub.Enabled = true;
                         }
                         else
@@ -322,22 +315,21 @@ public partial class DailyTimeTable : System.Web.UI.Page
                     Getdate();
 
                     selected = string.Join(",", DLstYear.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
-                    string[] eDateType = selected.Split(',');
-                    bool containsZero = eDateType.Any(number => number.Trim() == "0");
-                    if (containsZero)
+                    string[] yearNumbers = selected.Split(',');
+                    bool yearcontainsZero = yearNumbers.Any(number => number.Trim() == "0");
+                    if (yearcontainsZero)
                     {
-                        selected = string.Join(",", DLstYear.Items.Cast<ListItem>().Select(i => i.Value)).ToString();
+                        selected = string.Join(",", DLstYear.Items.Cast<ListItem>().Select(i => i.Value));
                     }
                     if (selected.StartsWith("0,"))
                     {
                         selected = selected.Substring(2);
                     }
 
-                    string streamselected = "";
-                    streamselected = string.Join(",", DLstddlStream.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
-                    string[] sDateType1 = streamselected.Split(',');
-                    bool containsZero1 = sDateType1.Any(number => number.Trim() == "0");
-                    if (containsZero1)
+                    string streamselected = string.Join(",", DLstddlStream.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
+                    string[] streamNumbers = streamselected.Split(',');
+                    bool streamcontainsZero = streamNumbers.Any(number => number.Trim() == "0");
+                    if (streamcontainsZero)
                     {
                         streamselected = string.Join(",", DLstddlStream.Items.Cast<ListItem>().Select(i => i.Value));
                     }
@@ -347,10 +339,9 @@ public partial class DailyTimeTable : System.Web.UI.Page
                         streamselected = streamselected.Substring(2);
                     }
 
-                    string classselectedValue = "";
-                    classselectedValue = string.Join(",", DLstddlClass.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
-                    string[] claDateType = classselectedValue.Split(',');
-                    bool classcontainsZero = claDateType.Any(number => number.Trim() == "0");
+                    string classselectedValue = string.Join(",", DLstddlClass.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value));
+                    string[] classNumbers = classselectedValue.Split(',');
+                    bool classcontainsZero = classNumbers.Any(number => number.Trim() == "0");
                     if (classcontainsZero)
                     {
                         classselectedValue = string.Join(",", DLstddlClass.Items.Cast<ListItem>().Select(i => i.Value));
@@ -374,15 +365,15 @@ public partial class DailyTimeTable : System.Web.UI.Page
                         p[1] = new SqlParameter("@AcademicYear", selected);
                         p[2] = new SqlParameter("@StreamID", streamselected);
                         p[3] = new SqlParameter("@ClassId", classselectedValue);
-                        DataTable dtEmployee = SqlHelper.ExecuteDataset(con, CommandType.StoredProcedure, "WelbeNia..MasterDailyTimeTable", p).Tables[0];
-                        DLstddlArea.DataSource = dtEmployee;
+                        DataTable dtArea = SqlHelper.ExecuteDataset(con, CommandType.StoredProcedure, "WelbeNia..MasterDailyTimeTable", p).Tables[0];
+                        DLstddlArea.DataSource = dtArea;
                         DLstddlArea.DataTextField = "AreaDetails";
                         DLstddlArea.DataValueField = "AreaId";
                         DLstddlArea.DataBind();
                         ScriptManager.RegisterStartupScript(this.Page, this.GetType(), Guid.NewGuid().ToString(), "$('#ctl00_ContentPlaceHolder1_DLstddlClass').trigger('chosen:open');", true);
-                        if (dtEmployee.Rows.Count > 0)
+                        if (dtArea.Rows.Count > 0)
                         {
-                            DLstddlArea.Items.Insert(0, (new ListItem("ALL", "0")));
+                            DLstddlArea.Items.Insert(0, new ListItem("ALL", "0"));
                             DLstddlArea.Enabled = true;
                         }
                         else
@@ -500,8 +491,8 @@ public partial class DailyTimeTable : System.Web.UI.Page
 
             if (DLstddlSem.SelectedValue != null && !String.IsNullOrEmpty(DLstddlSem.SelectedValue))
             {
-                string[] claDateType = classselectedValue.Split(',');
-                bool classcontainsZero = claDateType.Any(number => number.Trim() == "0");
+                string[] classNumbers = classselectedValue.Split(',');
+                bool classcontainsZero = classNumbers.Any(number => number.Trim() == "0");
                 if (classcontainsZero)
                 {
                     classselectedValue = string.Join(",", DLstddlClass.Items.Cast<ListItem>().Select(i => i.Value));
@@ -523,7 +514,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
                 // With no semester selected, the class list is reset to a single placeholder item
                 // with value "0" and disabled.
                 DLstddlClass.Items.Clear();
-                DLstddlClass.Items.Insert(0, (new ListItem("Select Department", "0")));
+                DLstddlClass.Items.Insert(0, new ListItem("Select Department", "0"));
                 DLstddlClass.Enabled = false;
             }
 
