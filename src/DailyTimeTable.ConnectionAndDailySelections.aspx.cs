@@ -4,6 +4,7 @@ using System.Data.SqlClient;
 using System.Configuration;
 using System.Web;
 using System.Web.UI;
+using System.Web.UI.WebControls;
 
 public partial class DailyTimeTable : System.Web.UI.Page
 {
@@ -15,7 +16,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
     private string DTTgetSelectedEmployee()
     {
         string selectedValues = string.Join(",",
-            DLstddlEmp.Items.Cast<System.Web.UI.WebControls.ListItem>()
+            DLstddlEmp.Items.Cast<ListItem>()
             .Where(i => i.Selected)
             .Select(i => i.Value));
 
@@ -33,7 +34,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
                 if (hasZero)
                 {
                     selectedValues = string.Join(",",
-                        DLstddlEmp.Items.Cast<System.Web.UI.WebControls.ListItem>()
+                        DLstddlEmp.Items.Cast<ListItem>()
                         .Select(i => i.Value));
                 }
                 else
@@ -41,7 +42,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
                     // Rebuilds the same selected-only string computed at the top, so this branch
                     // leaves the value as it was.
                     selectedValues = string.Join(",",
-                        DLstddlEmp.Items.Cast<System.Web.UI.WebControls.ListItem>()
+                        DLstddlEmp.Items.Cast<ListItem>()
                         .Where(i => i.Selected)
                         .Select(i => i.Value));
                 }
@@ -57,7 +58,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
             else
             {
                 DLstddlEmp.Items.Clear();
-                DLstddlEmp.Items.Insert(0, new System.Web.UI.WebControls.ListItem("Select Department", "0"));
+                DLstddlEmp.Items.Insert(0, new ListItem("Select Department", "0"));
                 DLstddlEmp.Enabled = false;
                 selectedValues = string.Empty;
             }
@@ -80,7 +81,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
     private string DTTgetSelectedArea()
     {
         string selectedValues = string.Join(",",
-            DLstddlArea.Items.Cast<System.Web.UI.WebControls.ListItem>()
+            DLstddlArea.Items.Cast<ListItem>()
             .Where(i => i.Selected)
             .Select(i => i.Value));
 
@@ -94,7 +95,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
             if (hasZero)
             {
                 selectedValues = string.Join(",",
-                    DLstddlArea.Items.Cast<System.Web.UI.WebControls.ListItem>()
+                    DLstddlArea.Items.Cast<ListItem>()
                     .Select(i => i.Value));
             }
 
@@ -114,7 +115,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
     private string DTTgetSelectedSubject()
     {
         string selectedValues = string.Join(",",
-            DLstddlsub.Items.Cast<System.Web.UI.WebControls.ListItem>()
+            DLstddlsub.Items.Cast<ListItem>()
             .Where(i => i.Selected)
             .Select(i => i.Value));
 
@@ -127,7 +128,7 @@ public partial class DailyTimeTable : System.Web.UI.Page
             if (hasZero)
             {
                 selectedValues = string.Join(",",
-                    DLstddlsub.Items.Cast<System.Web.UI.WebControls.ListItem>()
+                    DLstddlsub.Items.Cast<ListItem>()
                     .Select(i => i.Value));
             }
 
