@@ -175,16 +175,16 @@ public partial class DailyTimeTablePdf : System.Web.UI.Page
 }
 
 
-    public void Tt_Area(ListBox LstYear, ListBox lstUni, ListBox lstInst, ListBox lstStream, ListBox lstsem, ListBox lstAClass, ListBox lstsubject, HtmlGenericControl AreaDiv, HtmlGenericControl SubDiv, HtmlGenericControl NextDiv)
+    public void Tt_Area(ListBox LstYear, ListBox lstUni, ListBox lstInst, ListBox lstStream, ListBox lstsem, ListBox lstClass, ListBox lstsubject, HtmlGenericControl AreaDiv, HtmlGenericControl SubDiv, HtmlGenericControl NextDiv)
     {
         if (btnShowFromDt.Visible == false) // it is for Master timetable..
         {
-            if (lstAClass.SelectedIndex > -1)
+            if (lstClass.SelectedIndex > -1)
             {
                     AreaDiv.Attributes.Add("style", "height:auto;display:block");
                    
                 NextDiv.Attributes.Add("style", "height:auto;display:inline");
-                DataTable dt = CClass.GetDatatable("EXEC [ProcTimeTable] @SelectionMode=2,@AcademicYear='" + SqlText(LstYear.SelectedValue) + "',@LevelId='" + SqlText(lstUni.SelectedValue) + "',@FacultyId='" + SqlText(lstInst.SelectedValue) + "',@CourseId='" + SqlText(lstStream.SelectedValue) + "',@SemType='" + SqlText(lstsem.SelectedValue) + "',@ClassId='" + SqlText(lstAClass.SelectedValue) + "'");
+                DataTable dt = CClass.GetDatatable("EXEC [ProcTimeTable] @SelectionMode=2,@AcademicYear='" + SqlText(LstYear.SelectedValue) + "',@LevelId='" + SqlText(lstUni.SelectedValue) + "',@FacultyId='" + SqlText(lstInst.SelectedValue) + "',@CourseId='" + SqlText(lstStream.SelectedValue) + "',@SemType='" + SqlText(lstsem.SelectedValue) + "',@ClassId='" + SqlText(lstClass.SelectedValue) + "'");
                 CClass.BindListToDropdown(lstsubject, dt, dt.Columns[1].ColumnName + "(" + dt.Columns[3].ColumnName + ")", dt.Columns[0].ColumnName);
             }
             else
@@ -194,15 +194,15 @@ public partial class DailyTimeTablePdf : System.Web.UI.Page
                 NextDiv.Attributes.Add("style", "height:auto;display:none");
             }
         }
-        else // it si for Daily Time Table
+        else // it is for Daily Time Table
         {
-            if (lstAClass.SelectedIndex > -1)
+            if (lstClass.SelectedIndex > -1)
             {
                     AreaDiv.Attributes.Add("style", "height:auto;display:display"); // shows single subject area...
                     
                     
                 NextDiv.Attributes.Add("style", "height:auto;display:inline");
-                DataTable dt = CClass.GetDatatable("EXEC [ProcTimeTable] @SelectionMode=2,@AcademicYear='" + SqlText(LstYear.SelectedValue) + "',@LevelId='" + SqlText(lstUni.SelectedValue) + "',@FacultyId='" + SqlText(lstInst.SelectedValue) + "',@CourseId='" + SqlText(lstStream.SelectedValue) + "',@SemType='" + SqlText(lstsem.SelectedValue) + "',@ClassId='" + SqlText(lstAClass.SelectedValue) + "'");
+                DataTable dt = CClass.GetDatatable("EXEC [ProcTimeTable] @SelectionMode=2,@AcademicYear='" + SqlText(LstYear.SelectedValue) + "',@LevelId='" + SqlText(lstUni.SelectedValue) + "',@FacultyId='" + SqlText(lstInst.SelectedValue) + "',@CourseId='" + SqlText(lstStream.SelectedValue) + "',@SemType='" + SqlText(lstsem.SelectedValue) + "',@ClassId='" + SqlText(lstClass.SelectedValue) + "'");
                 CClass.BindListToDropdown(lstsubject, dt, dt.Columns[1].ColumnName + "(" + dt.Columns[3].ColumnName + ")", dt.Columns[0].ColumnName);
 
             }
@@ -229,7 +229,7 @@ public partial class DailyTimeTablePdf : System.Web.UI.Page
         {
             TimeTableType = ddlDTTReport.SelectedIndex > 0 ? ddlDTTReport.SelectedValue : "0";
         }
-        DataTable dttemp = new DataTable();
+        DataTable dttemp;
 
         string SelectionMode="0";
 
@@ -588,15 +588,14 @@ public partial class DailyTimeTablePdf : System.Web.UI.Page
     protected void LstddlEmp_SelectedIndexChanged(object sender, EventArgs e)
     {
         
-        string levelid = LstddlUni.SelectedValue.ToString();
-        string faculty = LstddlInst.SelectedValue.ToString();
-        string Courseid = LstddlStream.SelectedValue.ToString();
-        string sem = LstddlSem.SelectedValue.ToString();
-        string classtype = LstddlClass.SelectedValue.ToString();
+        string levelid = LstddlUni.SelectedValue;
+        string faculty = LstddlInst.SelectedValue;
+        string Courseid = LstddlStream.SelectedValue;
+        string sem = LstddlSem.SelectedValue;
         DataTable dt2 = CClass.GetDatatable("EXEC [ProcTimeTable] @SelectionMode=3,@LevelId='"+SqlText(levelid)+"',@FacultyId='"+SqlText(faculty)+"',@CourseId='"+SqlText(Courseid)+"',@SemType='"+SqlText(sem)+"'");
         CClass.BindListToDropdown(LstArea, dt2, dt2.Columns[1].ColumnName + "(" + dt2.Columns[3].ColumnName + ")", dt2.Columns[0].ColumnName);
     }
-    #region LstArea_SelectedIndextChange
+    #region LstArea_SelectedIndexChanged
     protected void LstArea_SelectedIndexChanged(object sender, EventArgs e)
     {
         
